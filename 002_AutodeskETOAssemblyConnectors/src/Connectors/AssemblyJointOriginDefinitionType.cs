@@ -1,0 +1,14 @@
+using Inventor;
+
+namespace Autodesk.ETO.AssemblyConnectors.Connectors
+{
+    public enum AssemblyJointOriginDefinitionType
+    {
+        /// <summary>
+        /// These values are used in place of the matching Inventor enum members.
+        /// </summary>
+        BetweenTwoFacesOriginDefinitionType = 106499,
+        OffsetOriginDefinitionType = 106498,
+        InferOriginDefinitionType = 106497
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using Autodesk.ETO.AssemblyConnectors.Connectors;
+using Inventor;
+using resources = Configurator360AddinConnectors.resources;
+
+namespace Autodesk.C360InventorAddin.Dialogs
+{
+    /// <summary> Used to select a single joint from the assembly, by displaying a list of all compatible joints in the 
+    /// assembly to select from. A joint is compatible if Connectors can capture it.
+    /// </summary>
+    internal class JointSelection
+    {
+        /// <summary>
+        /// Prompts the user to select a joint from a list of all the compatible joints in the assembly. Generates the list
+        /// by scanning the joints on the assembly.
+        /// </summary>
+        internal static ICollection<AssemblyJoint> SelectJoints(
+            AssemblyDocument assemblyDocument, string windowTitle)
+        {
+            // The joint collection comes from the assembly's component definition, so only joints
+            // at this assembly level are listed.
+            var joints = assemblyDocument.ComponentDefinition.Joints;
+            var list = new List<EntityForSelection>(joints.Count);
+            var vm = new EntitySelectionViewModel
+            {
+                Entities = list,
+                WindowTitle = windowTitle,
+                Prompt = resources.SelectAJoint
+            };
+
+            foreach (AssemblyJoint joint in joints)
+            {
+                if (AssemblyJointUtilities.CanBeUsedForCapture(joint))
+                {
+                    vm.Entities.Add(new EntityForSelection { Entity = joint });
+                }
+            }
+
+            // No compatible joint means there is nothing to select, so the dialog is never shown
+            // and the caller gets null.
+            if (vm.Entities.Count == 0)
+            {
+                MessageBox.Show(resources.NoJointsInThisAssembly, resources.ProductName);
+                return null;
+            }
+
+            var entitySelectionDialog = new EntitySelectionDialog(vm);
+            // ShowDialog returns a nullable bool, so cancel, close and a confirm without a
+            // selection all end in null.
+            if (entitySelectionDialog.ShowDialog() == true && vm.SelectedEntity != null)
+            {
+                // The result always holds exactly one joint, even though the return type is a
+                // collection.
+                return new List<AssemblyJoint> { vm.SelectedEntity.Entity as AssemblyJoint };
+            }
+            return null;
+        }
+    }
+}

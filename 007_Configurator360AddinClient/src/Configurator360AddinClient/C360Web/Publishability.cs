@@ -1,0 +1,146 @@
+using System;
+using Configurator360AddinClient.C360Web.DataContracts;
+using Configurator360AddinClient.PersistentData;
+using Configurator360AddinClient.Properties;
+using Configurator360AddinClient.UI;
+using System.Windows;
+using System.Threading;
+using System.Reflection;
+
+namespace Configurator360AddinClient.C360Web
+{
+    /// <summary>
+    /// Asks the service whether this add-in and Inventor version may publish, shows its messages,
+    /// and decides whether publishing goes ahead.
+    /// </summary>
+    internal static class Publishability
+    {
+        internal static bool CheckPublishability()
+        {
+            // Check if the server requirements allows publishing and show any messages.
+            // Return false if publishing should be blocked.
+
+            int inventorVersion = Utility.InventorApplication.SoftwareVersion.Major + 1996;
+            string addinVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            string uiCulture = Thread.CurrentThread.CurrentUICulture.ToString();
+
+            // The Inventor version sent is the major software version plus 1996. Major 23 is sent
+            // as 2019.
+            PublishabilityResult result = GetPublishability(inventorVersion, addinVersion, uiCulture);
+            // A failed call has already shown its error. Null blocks publishing.
+            if (result == null)
+            {
+                // Not getting the required information should be treated as blocking the publish
+                return false;
+            }
+
+            // With no messages, publishing proceeds without any dialog.
+            bool resultMessagesSpecified = result.ResultMessages != null && result.ResultMessages.Length != 0;
+
+            if (resultMessagesSpecified)
+            {
+                // Every due message is still shown after one is refused. Any single refusal blocks
+                // publishing.
+                bool result2 = true;
+                
+                foreach (PublishabilityResultMessage message in result.ResultMessages)
+                {
+                    // Errors are shown every time. Warnings are shown only when WarningFrequency
+                    // says they are due.
+                    if (message.Level == PublishabilityMessageLevel.Error || WarningFrequency.WarningMustBeShown(message))
+                    {
+                        PublishabilityMessageViewModel model = new PublishabilityMessageViewModel
+                        {
+                            UrlToShow = message.MessageUrl,
+                            CancelText = message.CancelButtonText,
+                            ContinueText = message.OkButtonText,
+                            ContinueAvailable = message.Level != PublishabilityMessageLevel.Error // to display the Continue link.
+                        };
+                        PublishabilityMessageDialog dialog = new PublishabilityMessageDialog(model);
+                        Autodesk.Configurator360AddinBase.InventorWindow.MakeInventorTheOwner(dialog);
+                        // ShowDialog returns a nullable bool. Both false and null count as
+                        // refusal.
+                        if (!(dialog.ShowDialog() == true))
+                        {
+                            result2 = false;
+                        }
+
+                        if (message.Level != PublishabilityMessageLevel.Error)
+                        {
+                            // errors always repeat
+                            if (!model.MessageDisplayFailed)
+                            {
+                                // if we didn't fail to display the URL,
+                                // mark the warning as shown to avoid repeat
+                                WarningFrequency.RegisterWarningShown(message);
+                            }
+                        }
+                    }
+                }
+                return result2;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Unlike the other calls, this request is not signed. It returns null after showing an
+        /// error when the call fails.
+        /// </summary>
+        internal static PublishabilityResult GetPublishability(
+            int inventorVersion,
+            string addinVersion,
+            string uiCulture)
+        {
+            PublishabilityResult result = null;
+
+            Uri operation = new Uri(String.Format(
+                C360AddinConfigInfo.C360ServiceUrl + "/api/publishability?inventorVersion={0}&addinVersion={1}&uiCulture={2}",
+                inventorVersion, addinVersion, uiCulture));
+            var webHelper = new RestWebHelper<PublishabilityResult>(operation);
+            bool success;
+            using (new UI.WaitCursor(Resources.Connecting))
+            {
+                success = webHelper.GetResult();
+            }
+
+            if (success)
+            {
+                result = webHelper.Result;
+            }
+
+            if (!success)
+            {
+                WebErrorMessage.ShowMessage(Resources.CannotGetAddinVersionInformation, webHelper.WebErrorResult);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Returns a fixed result holding one warning, without contacting the service.
+        /// </summary>
+        internal static PublishabilityResult TestGetPublishability(
+            int inventorVersion,
+            string addinVersion,
+            string uiCulture)
+        {
+            AddinRequirements component1 = new AddinRequirements
+            {
+                InventorVersion = inventorVersion,
+                AddinVersionRecommended = "19.0.11200",
+                AddinVersionRequired = "19.0.11200"
+            };
+
+            PublishabilityResultMessage resultMessage1 = new PublishabilityResultMessage
+            {
+                Level = PublishabilityMessageLevel.Warning,
+                MessageUrl = "http://www.google.com"
+            };
+
+            PublishabilityResult result2 = new PublishabilityResult();
+            result2.InventorVersionIsSupported = false;
+            result2.AddinRequirements = component1;
+            result2.ResultMessages = new PublishabilityResultMessage[] { resultMessage1 };
+            return result2;
+        }
+    }
+}

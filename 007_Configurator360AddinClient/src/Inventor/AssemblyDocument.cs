@@ -1,0 +1,50 @@
+using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Inventor
+{
+    /// <summary>
+    /// Not derived from _Document, so ActiveDocument has to be cast; a COM cast runs QueryInterface
+    /// and fails if the object lacks this interface.
+    /// </summary>
+    [Guid("29F0D465-C114-11D2-B77F-0060B0F159EF")]
+    [TypeIdentifier]
+    [ComImport]
+    [DefaultMember("Type")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface AssemblyDocument
+    {
+        [DispId(0)]
+        ObjectTypeEnum Type
+        {
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [DispId(0)]
+            get;
+        }
+
+        [DispId(50332161)]
+        string DisplayName
+        {
+            [return: MarshalAs(UnmanagedType.BStr)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [DispId(50332161)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [DispId(50332161)]
+            [param: In]
+            [param: MarshalAs(UnmanagedType.BStr)]
+            set;
+        }
+
+        [DispId(100663554)]
+        AssemblyComponentDefinition ComponentDefinition
+        {
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [DispId(100663554)]
+            [return: MarshalAs(UnmanagedType.Interface)]
+            get;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Inventor
+{
+    /// <summary>
+    /// Obtained from the ControlDefinitions indexer; Execute is its only declared member.
+    /// </summary>
+    [Guid("1ABBBF4A-8946-4A44-BFAE-F3200B41AA40")]
+    [TypeIdentifier]
+    [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface ControlDefinition
+    {
+        [DispId(50371089)]
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+        void Execute();
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Inventor
+{
+    [Guid("B9831DEF-A198-48C1-8023-F5F05E55B092")]
+    [TypeIdentifier]
+    [ComImport]
+    [DefaultMember("Type")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface DerivedParameterTable
+    {
+        [DispId(0)]
+        ObjectTypeEnum Type
+        {
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [DispId(0)]
+            get;
+        }
+
+        /// <summary>
+        /// Returns a descriptor, not the document, the same shape as DerivedPartComponent's
+        /// reference.
+        /// </summary>
+        [DispId(50412036)]
+        DocumentDescriptor ReferencedDocumentDescriptor
+        {
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [DispId(50412036)]
+            [return: MarshalAs(UnmanagedType.Interface)]
+            get;
+        }
+    }
+}
