@@ -102,4 +102,16 @@ namespace PackAndGoLib
         [return: MarshalAs(UnmanagedType.Interface)]
         PackAndGo CreatePackAndGo([In] [MarshalAs(UnmanagedType.BStr)] string SourceFile, [In] [MarshalAs(UnmanagedType.BStr)] string DestinationFolder = "");
     }
+
+    [Guid("A0DAF357-E413-45F9-BC58-3049560A24C8")]
+    [ComImport()]
+    public interface PackAndGo : IPackAndGo
+    {
+    }
+
+    [Guid("CC5F4FD6-E374-469A-B259-EE11707206F5")]
+    [ComImport()]
+    public interface PackAndGoComponent : IPackAndGoComponent
+    {
+    }
 }
