@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 namespace Inventor
 {
     [Guid("6D7C8AC8-722D-46C8-B6D9-F6001F1EDD2D")]
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface DerivedPartComponent
@@ -17,7 +16,7 @@ namespace Inventor
         [DispId(83929858)]
         bool LinkedToFile
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(83929858)]
             get;
         }
@@ -25,7 +24,7 @@ namespace Inventor
         [DispId(83929863)]
         DocumentDescriptor ReferencedDocumentDescriptor
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(83929863)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 namespace Inventor
 {
     [Guid("B9831DEF-A198-48C1-8023-F5F05E55B092")]
-    [TypeIdentifier]
     [ComImport]
     [DefaultMember("Type")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
@@ -15,7 +14,7 @@ namespace Inventor
         [DispId(0)]
         ObjectTypeEnum Type
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(0)]
             get;
         }
@@ -27,7 +26,7 @@ namespace Inventor
         [DispId(50412036)]
         DocumentDescriptor ReferencedDocumentDescriptor
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50412036)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 namespace Inventor
 {
     [Guid("B9D982C4-3FFF-4796-AD6D-C6D1F16D7BA9")]
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface ControlDefinitions : IEnumerable
@@ -19,7 +18,7 @@ namespace Inventor
         ControlDefinition this[[MarshalAs(UnmanagedType.Struct), In] object Index]
         {
             [DispId(0)]
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
         }

@@ -6,19 +6,18 @@ using System.Runtime.InteropServices;
 
 namespace Inventor
 {
-    [Guid("CF891949-B3AD-4A38-9254-7CAFE0F3B7F6")]
-    [TypeIdentifier]
+    [Guid("321D3FD9-A57F-4CDE-AD39-FD1EEE22543C")]
     [DefaultMember("Item")]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    public interface DerivedPartComponents : IEnumerable
+    public interface DerivedParameterTables : IEnumerable
     {
         /// <summary>
-        /// Hides IEnumerable.GetEnumerator so that enumeration uses DispId -4 and this marshaler,
-        /// as DerivedParameterTables does.
+        /// DispId -4 is the COM enumerator member; the custom marshaler wraps the returned
+        /// IEnumVARIANT so foreach works.
         /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
         [DispId(-4)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
         [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
         new IEnumerator GetEnumerator();
     }

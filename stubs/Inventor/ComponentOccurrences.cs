@@ -10,7 +10,6 @@ namespace Inventor
     /// Count gives the size without enumerating; zero means the loop body never runs.
     /// </summary>
     [Guid("5DF86024-6B16-11D3-B794-0060B0F159EF")]
-    [TypeIdentifier]
     [ComImport]
     [DefaultMember("Item")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
@@ -20,7 +19,7 @@ namespace Inventor
         int Count
         {
             [DispId(2130706438)]
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             get;
         }
     }

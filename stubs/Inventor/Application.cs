@@ -10,7 +10,6 @@ namespace Inventor
     /// Guid must stay unchanged.
     /// </summary>
     [Guid("70109AA0-63C1-11D2-B78B-0060B0EC020B")]
-    [TypeIdentifier]
     [ComImport]
     [DefaultMember("Type")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
@@ -23,7 +22,7 @@ namespace Inventor
         [DispId(50331907)]
         Documents Documents
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50331907)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
@@ -35,7 +34,7 @@ namespace Inventor
         [DispId(0)]
         ObjectTypeEnum Type
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(0)]
             get;
         }
@@ -43,7 +42,7 @@ namespace Inventor
         [DispId(50331956)]
         SoftwareVersion SoftwareVersion
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50331956)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
@@ -52,7 +51,7 @@ namespace Inventor
         [DispId(50331952)]
         int Locale
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50331952)]
             get;
         }
@@ -60,7 +59,7 @@ namespace Inventor
         [DispId(50331982)]
         FileManager FileManager
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50331982)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
@@ -69,7 +68,7 @@ namespace Inventor
         [DispId(50332002)]
         DesignProjectManager DesignProjectManager
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50332002)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
@@ -79,7 +78,7 @@ namespace Inventor
         _Document ActiveDocument
         {
             [return: MarshalAs(UnmanagedType.Interface)]
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50331905)]
             get;
         }
@@ -92,14 +91,14 @@ namespace Inventor
         int MainFrameHWND
         {
             [DispId(50331946)]
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             get;
         }
 
         [DispId(50331949)]
         CommandManager CommandManager
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50331949)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
@@ -112,10 +111,10 @@ namespace Inventor
         string StatusBarText
         {
             [DispId(50331962)]
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [return: MarshalAs(UnmanagedType.BStr)]
             get;
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50331962)]
             [param: In]
             [param: MarshalAs(UnmanagedType.BStr)]

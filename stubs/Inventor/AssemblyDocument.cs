@@ -10,7 +10,6 @@ namespace Inventor
     /// and fails if the object lacks this interface.
     /// </summary>
     [Guid("29F0D465-C114-11D2-B77F-0060B0F159EF")]
-    [TypeIdentifier]
     [ComImport]
     [DefaultMember("Type")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
@@ -19,7 +18,7 @@ namespace Inventor
         [DispId(0)]
         ObjectTypeEnum Type
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(0)]
             get;
         }
@@ -28,10 +27,10 @@ namespace Inventor
         string DisplayName
         {
             [return: MarshalAs(UnmanagedType.BStr)]
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50332161)]
             get;
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50332161)]
             [param: In]
             [param: MarshalAs(UnmanagedType.BStr)]
@@ -41,7 +40,7 @@ namespace Inventor
         [DispId(100663554)]
         AssemblyComponentDefinition ComponentDefinition
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(100663554)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;

@@ -8,7 +8,6 @@ namespace Inventor
     /// No DefaultMember, since no member here uses DispId 0.
     /// </summary>
     [Guid("AA044AA1-D685-11D3-B7A0-0060B0F159EF")]
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface AssemblyComponentDefinition
@@ -20,7 +19,7 @@ namespace Inventor
         [DispId(67113268)]
         ComponentOccurrences Occurrences
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(67113268)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
@@ -29,7 +28,7 @@ namespace Inventor
         [DispId(100663810)]
         Parameters Parameters
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(100663810)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
@@ -38,7 +37,7 @@ namespace Inventor
         [DispId(100663831)]
         bool IsiAssemblyFactory
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(100663831)]
             get;
         }
@@ -46,7 +45,7 @@ namespace Inventor
         [DispId(100663832)]
         bool IsiAssemblyMember
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(100663832)]
             get;
         }

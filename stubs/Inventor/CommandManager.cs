@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 namespace Inventor
 {
     [Guid("9C88D3A9-C3EB-11D3-B79E-0060B0F159EF")]
-    [TypeIdentifier]
     [ComImport]
     [DefaultMember("Type")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
@@ -15,7 +14,7 @@ namespace Inventor
         [DispId(0)]
         ObjectTypeEnum Type
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(0)]
             get;
         }
@@ -26,14 +25,14 @@ namespace Inventor
         [DispId(50344733)]
         ControlDefinitions ControlDefinitions
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50344733)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
         }
 
         [DispId(50344707)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+        [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
         void StopActiveCommand();
     }
 }

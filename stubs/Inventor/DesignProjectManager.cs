@@ -9,7 +9,6 @@ namespace Inventor
     /// Reached through Application.DesignProjectManager.
     /// </summary>
     [Guid("4A60CB5E-1EE8-4180-A801-194704F3021E")]
-    [TypeIdentifier]
     [ComImport]
     [DefaultMember("Type")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
@@ -18,7 +17,7 @@ namespace Inventor
         [DispId(0)]
         ObjectTypeEnum Type
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(0)]
             get;
         }
@@ -26,7 +25,7 @@ namespace Inventor
         [DispId(50401025)]
         DesignProjects DesignProjects
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50401025)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
@@ -38,7 +37,7 @@ namespace Inventor
         [DispId(50401026)]
         DesignProject ActiveDesignProject
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50401026)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;

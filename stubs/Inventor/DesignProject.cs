@@ -9,7 +9,6 @@ namespace Inventor
     /// DefaultMember("Type") matches the DispId 0 property, as on the other host interfaces.
     /// </summary>
     [Guid("9A14B139-7101-40B1-BD92-B3F9870DC7F0")]
-    [TypeIdentifier]
     [ComImport]
     [DefaultMember("Type")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
@@ -18,7 +17,7 @@ namespace Inventor
         [DispId(0)]
         ObjectTypeEnum Type
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(0)]
             get;
         }
@@ -30,7 +29,7 @@ namespace Inventor
         string FullFileName
         {
             [return: MarshalAs(UnmanagedType.BStr)]
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50379009)]
             get;
         }
@@ -42,7 +41,7 @@ namespace Inventor
         [DispId(50379024)]
         ProjectPaths LibraryPaths
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50379024)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
@@ -51,7 +50,7 @@ namespace Inventor
         [DispId(50379038)]
         ProjectPaths WorkgroupPaths
         {
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50379038)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
@@ -65,10 +64,10 @@ namespace Inventor
         string WorkspacePath
         {
             [DispId(50379039)]
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [return: MarshalAs(UnmanagedType.BStr)]
             get;
-            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+            [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             [DispId(50379039)]
             [param: In]
             [param: MarshalAs(UnmanagedType.BStr)]
@@ -79,7 +78,7 @@ namespace Inventor
         /// Declared with no arguments, so it acts on the project object it is called on.
         /// </summary>
         [DispId(50379042)]
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime, PreserveSig = true)]
+        [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
         void Remove();
     }
 }

@@ -8,7 +8,6 @@ namespace Inventor
 	[System.Runtime.InteropServices.GuidAttribute("131DB1C8-39A0-41F6-B881-9B49050D08DC")]
 	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	[System.Reflection.DefaultMemberAttribute("Item")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	public interface DesignProjects : System.Collections.IEnumerable
 	{
 
@@ -18,7 +17,7 @@ namespace Inventor
 		/// counting.
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(50401282)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
 		DesignProject AddExisting([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string FullFileName);
 	}
@@ -33,7 +32,6 @@ namespace Inventor
 	[System.Runtime.InteropServices.GuidAttribute("70109AA1-63C1-11D2-B78B-0060B0EC020B")]
 	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	[System.Reflection.DefaultMemberAttribute("Type")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	public interface Document
 	{
 
@@ -44,7 +42,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(0)]
 		ObjectTypeEnum Type
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(0)]
 			get;
 		}
@@ -52,7 +50,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50332172)]
 		DocumentTypeEnum DocumentType
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332172)]
 			get;
 		}
@@ -64,11 +62,11 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50332161)]
 		string DisplayName
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332161)]
 			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			get;
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332161)]
 			[param: System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			set;
@@ -81,7 +79,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50332242)]
 		DocumentsEnumerator AllReferencedDocuments
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332242)]
 			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			get;
@@ -90,11 +88,11 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50332162)]
 		string FullFileName
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332162)]
 			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			get;
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332162)]
 			[param: System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			set;
@@ -107,22 +105,22 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50332168)]
 		bool Dirty
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332168)]
 			get;
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332168)]
 			set;
 		}
 
 		[System.Runtime.InteropServices.DispIdAttribute(50332174)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		bool HasPrivateStream([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string StreamName);
 
 		[System.Runtime.InteropServices.DispIdAttribute(50332202)]
 		SoftwareVersion SoftwareVersionSaved
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332202)]
 			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			get;
@@ -131,7 +129,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50332228)]
 		bool IsModifiable
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332228)]
 			get;
 		}
@@ -139,7 +137,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50332263)]
 		string InternalName
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332263)]
 			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			get;
@@ -152,14 +150,14 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50332250)]
 		DocumentInterests DocumentInterests
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332250)]
 			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			get;
 		}
 
 		[System.Runtime.InteropServices.DispIdAttribute(50332253)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		void ReleaseReference();
 
 		/// <summary>
@@ -169,7 +167,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50332255)]
 		_Document InventorDocument
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50332255)]
 			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			get;
@@ -179,7 +177,6 @@ namespace Inventor
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	[System.Runtime.InteropServices.GuidAttribute("D755CFCA-9E02-4A08-AFE8-7178E818C763")]
 	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	public interface DocumentDescriptor
 	{
 
@@ -191,7 +188,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50407939)]
 		object ReferencedDocument
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50407939)]
 			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IDispatch)]
 			get;
@@ -200,7 +197,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50407943)]
 		bool ReferenceMissing
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50407943)]
 			get;
 		}
@@ -208,7 +205,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50407947)]
 		bool ReferenceDisabled
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50407947)]
 			get;
 		}
@@ -217,14 +214,13 @@ namespace Inventor
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	[System.Runtime.InteropServices.GuidAttribute("36DB2A89-F970-4C03-AA8A-7864122D553B")]
 	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	public interface DocumentInterest
 	{
 
 		[System.Runtime.InteropServices.DispIdAttribute(50415618)]
 		string ClientId
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50415618)]
 			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
 			get;
@@ -237,10 +233,10 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50415620)]
 		Inventor.DocumentInterestTypeEnum InterestType
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50415620)]
 			get;
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50415620)]
 			set;
 		}
@@ -252,7 +248,6 @@ namespace Inventor
 	/// embedded copy to be equivalent to other embedded copies.
 	/// </summary>
 	[System.Runtime.InteropServices.GuidAttribute("483E6BA8-E224-4245-AEAC-F6456C7BCED5")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute("D98A091D-3A0F-4C3E-B36E-61F62068D488", "Inventor.DocumentInterestTypeEnum")]
 	public enum DocumentInterestTypeEnum
 	{
 		/// <summary>
@@ -266,7 +261,6 @@ namespace Inventor
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	[System.Runtime.InteropServices.GuidAttribute("70109AA2-63C1-11D2-B78B-0060B0EC020B")]
 	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	public interface Documents : System.Collections.IEnumerable
 	{
 
@@ -278,7 +272,7 @@ namespace Inventor
 		[System.Runtime.CompilerServices.IndexerName("ItemByName")]
 		_Document this[[System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string FullDocumentName]
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(2130706471)]
 			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			get;
@@ -289,7 +283,7 @@ namespace Inventor
 		/// here affects only callers that are rebuilt afterwards.
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(50332418)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
 		_Document Open([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string FullDocumentName, [System.Runtime.InteropServices.In()] bool OpenVisible = true);
 	}
@@ -298,7 +292,6 @@ namespace Inventor
 	[System.Runtime.InteropServices.GuidAttribute("ACE59077-7778-11D4-8DD8-0010B541CAA8")]
 	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	[System.Reflection.DefaultMemberAttribute("Item")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	public interface DocumentsEnumerator : System.Collections.IEnumerable
 	{
 
@@ -309,7 +302,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(2130706438)]
 		int Count
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(2130706438)]
 			get;
 		}
@@ -321,7 +314,7 @@ namespace Inventor
 		/// time.
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(-4)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, Cust" +
 			"omMarshalers, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
 		System.Collections.IEnumerator GetEnumerator();
@@ -331,7 +324,6 @@ namespace Inventor
 	[System.Runtime.InteropServices.GuidAttribute("B00506C6-BEB7-47F6-8B1B-A5CB5DCD09B3")]
 	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	[System.Reflection.DefaultMemberAttribute("Type")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	public interface FileManager
 	{
 
@@ -342,7 +334,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(0)]
 		ObjectTypeEnum Type
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(0)]
 			get;
 		}
@@ -351,7 +343,7 @@ namespace Inventor
 		/// The full path is passed as a BSTR and the answer comes back as a dispatch bool.
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(50378257)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		bool IsInventorDWG([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string FullFileName);
 	}
 
@@ -359,7 +351,6 @@ namespace Inventor
 	[System.Runtime.InteropServices.GuidAttribute("916D7FDB-CFE6-4FB1-8921-694DC9CD2793")]
 	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	[System.Reflection.DefaultMemberAttribute("Type")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	public interface ModelParameter
 	{
 
@@ -370,7 +361,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(0)]
 		ObjectTypeEnum Type
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(0)]
 			get;
 		}
@@ -382,7 +373,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50346756)]
 		ObjectCollection DrivenBy
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50346756)]
 			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			get;
@@ -391,7 +382,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(50348551)]
 		bool Renamed
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(50348551)]
 			get;
 		}
@@ -401,7 +392,6 @@ namespace Inventor
 	[System.Runtime.InteropServices.GuidAttribute("652F6A52-8B8A-4CEF-B1DC-C78751914993")]
 	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	[System.Reflection.DefaultMemberAttribute("Item")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	public interface ModelParameters : System.Collections.IEnumerable
 	{
 
@@ -411,7 +401,7 @@ namespace Inventor
 		/// time rather than at build time.
 		/// </summary>
 		[System.Runtime.InteropServices.DispIdAttribute(-4)]
-		[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, Cust" +
 			"omMarshalers, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
 		System.Collections.IEnumerator GetEnumerator();
@@ -421,7 +411,6 @@ namespace Inventor
 	[System.Runtime.InteropServices.GuidAttribute("6939FFDD-BA10-11D2-B779-0060B0F159EF")]
 	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	[System.Reflection.DefaultMemberAttribute("Item")]
-	[System.Runtime.InteropServices.TypeIdentifierAttribute()]
 	public interface ObjectCollection : System.Collections.IEnumerable
 	{
 
@@ -432,7 +421,7 @@ namespace Inventor
 		[System.Runtime.InteropServices.DispIdAttribute(2130706438)]
 		int Count
 		{
-			[System.Runtime.InteropServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+			[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 			[System.Runtime.InteropServices.DispIdAttribute(2130706438)]
 			get;
 		}
