@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
+using System.Runtime.CompilerServices;
 
 namespace Autodesk.WebServicesUI
 {
@@ -40,6 +41,14 @@ namespace Autodesk.WebServicesUI
                 }
         }
 
+        public unsafe void SetCurrentLocale(string locale)
+        {
+            fixed (char* pszLocale = locale)
+            {
+                Module1.jm(Module1.jk(), pszLocale);
+            }
+        }
+
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool Login()
         {
@@ -72,6 +81,15 @@ namespace Autodesk.WebServicesUI
             return Module1.jr(Module1.jk());
         }
 
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool Share(string idOrPath, [In][MarshalAs(UnmanagedType.U1)] bool isPath, [In][MarshalAs(UnmanagedType.U1)] bool isFolder)
+        {
+            fixed (char* pszIdOrPath = idOrPath)
+            {
+                return Module1.js(Module1.jk(), pszIdOrPath, isPath, isFolder);
+            }
+        }
+
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
@@ -83,4 +101,11 @@ namespace Autodesk.WebServicesUI
             GC.SuppressFinalize(this);
         }
     }
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+[NativeCppClass]
+internal struct HWND__
+{
+    private Int32 _data;
 }

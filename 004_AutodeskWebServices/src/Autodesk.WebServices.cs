@@ -15,6 +15,7 @@ using System.Runtime.Versioning;
 using System.Runtime.ExceptionServices;
 using System.Resources;
 using System.Threading;
+using msclr.interop;
 
 namespace Autodesk.WebServices
 {
@@ -259,6 +260,19 @@ namespace Autodesk.WebServices
 		}
 
 		/// <summary>
+		/// The server, consumer key and consumer secret of the configuration are kept for that
+		/// server; each call replaces what an earlier call gave for the same server.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool SetConfiguration(CWebServicesConfiguration config)
+		{
+			using (marshal_context context = new marshal_context())
+			{
+				return Module1.kg(Module1.kf(), (WebServices.Server)config.GetServer(), context.marshal_as(config.GetConsumerKey()), context.marshal_as(config.GetConsumerSecret()));
+			}
+		}
+
+		/// <summary>
 		/// This uses a two-call pattern. The first call passes no buffer and a size of 0, and
 		/// yields the length in characters without the terminator. The second call passes a buffer
 		/// sized for that length plus one. The return value is that length, not a success flag.
@@ -444,6 +458,23 @@ namespace Autodesk.WebServices
 			return num1;
 		}
 
+		/// <summary>
+		/// The native side hands back the XML in its own memory, or null when nobody is signed in;
+		/// then userInfoXml is left as it was and the result is false.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool GetUserInfo(ref string userInfoXml)
+		{
+			char* value = Module1.ko(Module1.kf());
+			if (value == null)
+			{
+				return false;
+			}
+			userInfoXml = new String(value);
+			Module1.kb((void*)value);
+			return true;
+		}
+
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool IsLoggedIn()
 		{
@@ -522,6 +553,41 @@ namespace Autodesk.WebServices
 		public unsafe bool RefreshToken([In][MarshalAs(UnmanagedType.U1)] bool waitToFinish)
 		{
 			return Module1.kw(Module1.kf(), waitToFinish);
+		}
+
+		/// <summary>
+		/// The parameters go to kx as two arrays of names and values in the order given; a null
+		/// paramset is an empty one. The CHttpMethod and CParsingMode values are passed by number.
+		/// The signed text comes back in native memory and is freed once copied.
+		/// </summary>
+		public unsafe string SignRequest(string url, CRequestParam[] paramset, CHttpMethod method, CParsingMode mode, string consumerKey, string consumerSecret)
+		{
+			using (marshal_context context = new marshal_context())
+			{
+				int count = (paramset == null ? 0 : paramset.Length);
+				char** names = stackalloc char*[count];
+				char** values = stackalloc char*[count];
+				for (int i = 0; i < count; i++)
+				{
+					names[i] = context.marshal_as(paramset[i].mName);
+					values[i] = context.marshal_as(paramset[i].mValue);
+				}
+				char* value = Module1.kx(Module1.kf(), context.marshal_as(url), names, values, count, (int)method, (int)mode, context.marshal_as(consumerKey), context.marshal_as(consumerSecret));
+				String signedRequest = (value == null ? null : new String(value));
+				Module1.kb((void*)value);
+				return signedRequest;
+			}
+		}
+
+		public unsafe string SignUrlForBrowser(string url, [In][MarshalAs(UnmanagedType.U1)] bool isEncoded)
+		{
+			using (marshal_context context = new marshal_context())
+			{
+				char* value = Module1.ky(Module1.kf(), context.marshal_as(url), isEncoded);
+				String signedUrl = (value == null ? null : new String(value));
+				Module1.kb((void*)value);
+				return signedUrl;
+			}
 		}
 
 		/// <summary>
@@ -641,6 +707,17 @@ namespace msclr.interop
 
 		public marshal_context()
 		{
+		}
+
+		/// <summary>
+		/// The string as unmanaged UTF-16 text, valid until this context is disposed; null gives a
+		/// null pointer.
+		/// </summary>
+		internal unsafe char* marshal_as(String _from_object)
+		{
+			char* _to_object;
+			this._clean_up_list.AddLast(new UnicodeStringMarshaller(&_to_object, _from_object));
+			return _to_object;
 		}
 
 		/// <summary>

@@ -172,6 +172,14 @@ namespace Inventor
 			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
 			get;
 		}
+
+		AttributeManager AttributeManager { get; }
+		SelectSet SelectSet { get; }
+		BrowserPanes BrowserPanes { get; }
+		DocumentEvents DocumentEvents { get; }
+		HighlightSet CreateHighlightSet();
+
+		UnitsOfMeasure UnitsOfMeasure { get; }
 	}
 
 	[System.Runtime.InteropServices.ComImportAttribute()]
@@ -410,7 +418,6 @@ namespace Inventor
 	[System.Runtime.InteropServices.ComImportAttribute()]
 	[System.Runtime.InteropServices.GuidAttribute("6939FFDD-BA10-11D2-B779-0060B0F159EF")]
 	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-	[System.Reflection.DefaultMemberAttribute("Item")]
 	public interface ObjectCollection : System.Collections.IEnumerable
 	{
 
@@ -425,5 +432,7 @@ namespace Inventor
 			[System.Runtime.InteropServices.DispIdAttribute(2130706438)]
 			get;
 		}
+
+		object this[int Index] { get; }
 	}
 }

@@ -120,5 +120,15 @@ namespace Inventor
             [param: MarshalAs(UnmanagedType.BStr)]
             set;
         }
+
+        View ActiveView { get; }
+
+        _Document ActiveEditDocument { get; }
+
+        TransactionManager TransactionManager { get; }
+
+        ColorScheme ActiveColorScheme { get; }
+
+        ModelingEvents ModelingEvents { get; }
     }
 }

@@ -10,7 +10,7 @@ namespace Inventor
     [Guid("AA044AA1-D685-11D3-B7A0-0060B0F159EF")]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    public interface AssemblyComponentDefinition
+    public interface AssemblyComponentDefinition : ComponentDefinition
     {
         /// <summary>
         /// IDispatch binds each member by its DispId, so declaring only some of the host's members
@@ -49,5 +49,17 @@ namespace Inventor
             [DispId(100663832)]
             get;
         }
+
+        AssemblyJoints Joints { get; }
+
+        Features Features { get; }
+
+        WorkPoints WorkPoints { get; }
+
+        WorkAxes WorkAxes { get; }
+
+        GeometryIntent CreateGeometryIntent(object Geometry, object Intent = null);
+
+        object AdjustProxyContext(object Object);
     }
 }

@@ -45,5 +45,9 @@ namespace Inventor
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
         }
+
+        SelectSet SelectSet { get; }
+
+        DocumentsEnumerator ReferencedDocuments { get; }
     }
 }

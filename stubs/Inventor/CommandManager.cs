@@ -34,5 +34,7 @@ namespace Inventor
         [DispId(50344707)]
         [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
         void StopActiveCommand();
+
+        UserInputEvents UserInputEvents { get; }
     }
 }

@@ -22,5 +22,7 @@ namespace Inventor
             [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig, MethodCodeType = MethodCodeType.Runtime)]
             get;
         }
+
+        ComponentOccurrence get_ItemByName(string Name);
     }
 }

@@ -22,5 +22,9 @@ namespace Inventor
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
         }
+
+        ButtonDefinition AddButtonDefinition(string DisplayName, string InternalName, CommandTypesEnum Classification,
+            object ClientId, string DescriptionText, string ToolTipText, object StandardIcon, object LargeIcon,
+            ButtonDisplayEnum ButtonDisplay);
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using Autodesk.ETO.AssemblyConnectors.ConnectorInterface.Joints;
 using Autodesk.ETO.AssemblyConnectors.ConnectorStorage;
 using Autodesk.ETO.AssemblyConnectors.Geometry;
 using Inventor;

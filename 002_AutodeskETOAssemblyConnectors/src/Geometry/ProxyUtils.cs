@@ -6,7 +6,7 @@ namespace Autodesk.ETO.AssemblyConnectors.Geometry
     /// <summary>
     /// Helper function for working with geometry proxies.
     /// </summary>
-    public class ProxyUtils
+    public static class ProxyUtils
     {
         /// <summary>
         /// Creates a proxy object where type is inferred from param.
@@ -58,7 +58,7 @@ namespace Autodesk.ETO.AssemblyConnectors.Geometry
         /// </summary>
         /// <param name="entityInComponent">EntityInComponentOccurrence reference.</param>
         /// <returns>ProxiedEntity.</returns>
-        public static object CreateGeometryProxy(EntityInComponentOccurrence entityInComponent)
+        public static object CreateGeometryProxy(this EntityInComponentOccurrence entityInComponent)
         {
             return CreateGeometryProxy(entityInComponent.ComponentOccurrence, entityInComponent.Entity);
         }
@@ -69,7 +69,7 @@ namespace Autodesk.ETO.AssemblyConnectors.Geometry
         /// <typeparam name="T">The return type</typeparam>
         /// <param name="entityInComponent">EntityInComponentOccurrence reference.</param>
         /// <returns>ProxiedEntity.</returns>
-        public static T CreateGeometryProxy<T>(EntityInComponentOccurrence entityInComponent) where T : class
+        public static T CreateGeometryProxy<T>(this EntityInComponentOccurrence entityInComponent) where T : class
         {
             return CreateGeometryProxy<T>(entityInComponent.ComponentOccurrence, entityInComponent.Entity);
         }

@@ -57,6 +57,15 @@ namespace Autodesk.ETO.AssemblyConnectors.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The face's parent is neither a part nor an assembly component definition..
+        /// </summary>
+        internal static string AssemblyConnectorsFaceParentIsNeither {
+            get {
+                return ResourceManager.GetString("AssemblyConnectorsFaceParentIsNeither", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Alignment entity not found.
         /// </summary>
         internal static string AlignmentEntityNotFound {

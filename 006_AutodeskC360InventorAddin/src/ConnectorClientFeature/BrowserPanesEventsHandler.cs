@@ -12,6 +12,31 @@ namespace Autodesk.C360InventorAddin.ConnectorClientFeature
         private readonly DocumentEvents documentsEvents;
         private readonly BrowserPanesEventsHandlerManager manager;
 
+        /// <summary>
+        /// Listens to label edits in the document's browser until the document closes; the manager
+        /// then drops this handler.
+        /// </summary>
+        internal BrowserPanesEventsHandler(Document document, BrowserPanesEventsHandlerManager manager)
+        {
+            this.document = document;
+            this.manager = manager;
+            browserPanesEvents = document.BrowserPanes.BrowserPanesEvents;
+            browserPanesEvents.OnBrowserNodeLabelEdit += OnBrowserNodeLabelEdit;
+            documentsEvents = document.DocumentEvents;
+            documentsEvents.OnClose += OnClose;
+        }
+
+        private void OnClose(EventTimingEnum beforeOrAfter, NameValueMap context, out HandlingCodeEnum handlingCode)
+        {
+            handlingCode = HandlingCodeEnum.kEventNotHandled;
+            if (beforeOrAfter == EventTimingEnum.kBefore)
+            {
+                browserPanesEvents.OnBrowserNodeLabelEdit -= OnBrowserNodeLabelEdit;
+                documentsEvents.OnClose -= OnClose;
+                manager.RemoveHandler(document);
+            }
+        }
+
         private void OnBrowserNodeLabelEdit(object browserNodeDefinition, string newLabel, EventTimingEnum beforeOrAfter, NameValueMap context, out HandlingCodeEnum handlingCode)
         {
             handlingCode = HandlingCodeEnum.kEventNotHandled;

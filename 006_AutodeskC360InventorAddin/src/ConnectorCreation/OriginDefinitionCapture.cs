@@ -1,6 +1,6 @@
 using Autodesk.ETO.AssemblyConnectors.Geometry;
 using Inventor;
-using resources = Configurator360AddinConnectors.resources;
+using resources = Autodesk.C360InventorAddin.resources;
 using Autodesk.ETO.AssemblyConnectors.Connectors;
 
 namespace Autodesk.C360InventorAddin.ConnectorCreation

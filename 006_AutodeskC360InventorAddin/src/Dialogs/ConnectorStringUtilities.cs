@@ -26,7 +26,7 @@ namespace Autodesk.C360InventorAddin.Dialogs
                     return resources.Cylindrical;
                 case AssemblyJointTypeEnum.kRotationalJointType:
                     return resources.Rotational;
-                case AssemblyJointTypeEnum.kSliderJointType:
+                case AssemblyJointTypeEnum.kSlideJointType:
                     return resources.Slider;
                 default:
                     return resources.Unknown;

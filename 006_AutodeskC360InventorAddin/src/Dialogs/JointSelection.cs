@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using Autodesk.ETO.AssemblyConnectors.Connectors;
 using Inventor;
-using resources = Configurator360AddinConnectors.resources;
+using resources = Autodesk.C360InventorAddin.resources;
 
 namespace Autodesk.C360InventorAddin.Dialogs
 {

@@ -1,6 +1,3 @@
-using AddinBase;
-using Helper;
-using Model;
 using System;
 using System.ComponentModel;
 using System.Web.UI;

@@ -57,7 +57,7 @@ namespace Configurator360AddinClient.UI
                 : Path.GetFileNameWithoutExtension(topLevelFile);
             var defaultAppType = isAssembly
                 ? ApplicationType.IAM_iLogic
-                : ApplicationType.IPT_iLogic;
+                : ApplicationType.IPT;
 
             // A null list is treated as empty, so Count and FirstOrDefault are safe; the skeleton
             // is then null.

@@ -1,4 +1,3 @@
-using ADAdapter;
 
 namespace Configurator360AddinClient.WebServiceAdapter
 {

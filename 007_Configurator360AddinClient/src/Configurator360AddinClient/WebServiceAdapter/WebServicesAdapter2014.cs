@@ -10,11 +10,11 @@ namespace Configurator360AddinClient.WebServiceAdapter
     /// </summary>
     internal class WebServicesUIAdapter2014 : IWebServicesUIAdapter
     {
-        Autodesk.WebServicesUI2014.CWebServicesUIManager adaptee;
+        Autodesk.WebServicesUI.CWebServicesUIManager adaptee;
 
         public WebServicesUIAdapter2014()
         {
-            this.adaptee = new Autodesk.WebServicesUI2014.CWebServicesUIManager();
+            this.adaptee = new Autodesk.WebServicesUI.CWebServicesUIManager();
         }
 
         public bool Initialize()
@@ -79,11 +79,11 @@ namespace Configurator360AddinClient.WebServiceAdapter
     /// </summary>
     internal class WebServicesAdapter2014 : IWebServicesAdapterBase
     {
-        Autodesk.WebServices2014.CWebServicesManager adaptee;
+        Autodesk.WebServices.CWebServicesManager adaptee;
 
         public WebServicesAdapter2014()
         {
-            this.adaptee = new Autodesk.WebServices2014.CWebServicesManager();
+            this.adaptee = new Autodesk.WebServices.CWebServicesManager();
         }
 
         public bool Initialize()
@@ -105,8 +105,8 @@ namespace Configurator360AddinClient.WebServiceAdapter
         {
             // A new library configuration is built on every call, so nothing from an earlier call
             // carries over.
-            Autodesk.WebServices2014.CWebServicesConfiguration cfg = new Autodesk.WebServices2014.CWebServicesConfiguration();
-            cfg.SetServer(config.Server);
+            Autodesk.WebServices.CWebServicesConfiguration cfg = new Autodesk.WebServices.CWebServicesConfiguration();
+            cfg.SetServer((Autodesk.WebServices.CServer)config.Server);
             cfg.SetConsumerKey(config.ConsumerKey);
             cfg.SetConsumerSecret(config.ConsumerSecret);
             // The serial number is optional: null or empty leaves it unset on the library
@@ -201,19 +201,19 @@ namespace Configurator360AddinClient.WebServiceAdapter
             // These casts map by numeric value, so the add-in's CParsingMode and CHttpMethod must
             // keep the same underlying values as the 2014 library enums. Otherwise a reordered
             // member would silently pick a different mode or method.
-            Autodesk.WebServices2014.CParsingMode adkMode = (Autodesk.WebServices2014.CParsingMode)mode;
-            Autodesk.WebServices2014.CHttpMethod adkMethod = (Autodesk.WebServices2014.CHttpMethod)method;
+            Autodesk.WebServices.CParsingMode adkMode = (Autodesk.WebServices.CParsingMode)mode;
+            Autodesk.WebServices.CHttpMethod adkMethod = (Autodesk.WebServices.CHttpMethod)method;
             // A null paramset is forwarded as null rather than as an empty array.
-            Autodesk.WebServices2014.CRequestParam[] adkParams = null;
+            Autodesk.WebServices.CRequestParam[] adkParams = null;
             if (paramset != null)
             {
                 // Each parameter is copied into the library's own CRequestParam type, keeping
                 // order and carrying only mName and mValue.
                 uint length = (uint)paramset.Length;
-                adkParams = new Autodesk.WebServices2014.CRequestParam[length];
+                adkParams = new Autodesk.WebServices.CRequestParam[length];
                 for (uint i = 0; i < length; i++)
                 {
-                    adkParams[i] = new Autodesk.WebServices2014.CRequestParam() { mName = paramset[i].mName, mValue = paramset[i].mValue };
+                    adkParams[i] = new Autodesk.WebServices.CRequestParam() { mName = paramset[i].mName, mValue = paramset[i].mValue };
                 }
             }
             return adaptee.SignRequest(url, adkParams, adkMethod, adkMode, consumerKey, consumerSecret);
@@ -226,7 +226,7 @@ namespace Configurator360AddinClient.WebServiceAdapter
 
         public Boolean SetServer(CServer server)
         {
-            return adaptee.SetServer(server);
+            return adaptee.SetServer((Autodesk.WebServices.CServer)server);
         }
 
         public Boolean InitiateLogin(ref string pszUrl)

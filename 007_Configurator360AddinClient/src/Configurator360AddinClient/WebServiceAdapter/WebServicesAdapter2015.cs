@@ -1,6 +1,4 @@
 using System;
-using Configurator360AddinClient.Utils;
-using Configurator360AddinClient.WebServices;
 using System.Reflection;
 
 namespace Configurator360AddinClient.WebServiceAdapter

@@ -1,0 +1,8 @@
+// Part of the stand-in of the host's API: the application's events (documents opened, activated, closed).
+namespace Inventor
+{
+    public interface ApplicationEvents
+    {
+        event ApplicationEventsSink_OnOpenDocumentEventHandler OnOpenDocument;
+    }
+}

@@ -1,0 +1,10 @@
+// Part of the stand-in of the host's API: the controls of a ribbon panel or menu.
+using System.Collections;
+
+namespace Inventor
+{
+    public interface CommandControls : IEnumerable
+    {
+        CommandControl AddButton(ButtonDefinition ButtonDefinition, bool UseLargeIcon, bool ShowText, string TargetControlInternalName, bool InsertBeforeTargetControl);
+    }
+}

@@ -1,0 +1,10 @@
+// Part of the stand-in of the host's API: the parameters of a document or component definition.
+using System.Collections;
+
+namespace Inventor
+{
+    public interface Parameters : IEnumerable
+    {
+        ModelParameters ModelParameters { get; }
+    }
+}

@@ -1,0 +1,11 @@
+// Part of the stand-in of the host's API: the component definition of a part document.
+namespace Inventor
+{
+    public interface PartComponentDefinition : ComponentDefinition
+    {
+        Features Features { get; }
+        WorkPoints WorkPoints { get; }
+        Parameters Parameters { get; }
+        GeometryIntent CreateGeometryIntent(object Geometry, object Intent = null);
+    }
+}

@@ -1,0 +1,8 @@
+// Part of the stand-in of the host's API: a part document.
+namespace Inventor
+{
+    public interface PartDocument
+    {
+        PartComponentDefinition ComponentDefinition { get; }
+    }
+}
