@@ -173,6 +173,8 @@ namespace Inventor
 			get;
 		}
 
+		DocumentsEnumerator ReferencedDocuments { get; }
+
 		AttributeManager AttributeManager { get; }
 		SelectSet SelectSet { get; }
 		BrowserPanes BrowserPanes { get; }
@@ -434,5 +436,7 @@ namespace Inventor
 		}
 
 		object this[int Index] { get; }
+
+		void Add(object Entity);
 	}
 }

@@ -130,5 +130,13 @@ namespace Inventor
         ColorScheme ActiveColorScheme { get; }
 
         ModelingEvents ModelingEvents { get; }
+
+        ColorSchemes ColorSchemes { get; }
+
+        UserInterfaceManager UserInterfaceManager { get; }
+
+        TransientObjects TransientObjects { get; }
+
+        ApplicationEvents ApplicationEvents { get; }
     }
 }

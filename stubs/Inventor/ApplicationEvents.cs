@@ -4,5 +4,7 @@ namespace Inventor
     public interface ApplicationEvents
     {
         event ApplicationEventsSink_OnOpenDocumentEventHandler OnOpenDocument;
+        event ApplicationEventsSink_OnApplicationOptionChangeEventHandler OnApplicationOptionChange;
+        event ApplicationEventsSink_OnActivateDocumentEventHandler OnActivateDocument;
     }
 }

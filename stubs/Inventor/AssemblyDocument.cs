@@ -13,7 +13,7 @@ namespace Inventor
     [ComImport]
     [DefaultMember("Type")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    public interface AssemblyDocument
+    public interface AssemblyDocument : Document
     {
         [DispId(0)]
         ObjectTypeEnum Type

@@ -6,5 +6,7 @@ namespace Inventor
     public interface CommandControls : IEnumerable
     {
         CommandControl AddButton(ButtonDefinition ButtonDefinition, bool UseLargeIcon, bool ShowText, string TargetControlInternalName, bool InsertBeforeTargetControl);
+        CommandControl AddSeparator(string TargetControlInternalName = "", bool InsertBeforeTargetControl = false);
+        CommandControl AddTogglePopup(ControlDefinition DisplayedControl, ObjectCollection ButtonDefinitions, bool UseLargeIcon = false, bool ShowText = false, string TargetControlInternalName = "", bool InsertBeforeTargetControl = false);
     }
 }

@@ -8,5 +8,6 @@ namespace Inventor
         kPartDocumentObject,
         kAssemblyDocumentObject,
         kDrawingDocumentObject,
+        kCommandManagerObject,
     }
 }

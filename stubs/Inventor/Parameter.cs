@@ -10,5 +10,6 @@ namespace Inventor
         double _Value { get; }
         object Parent { get; }
         ObjectsEnumerator DrivenBy { get; }
+        bool IsKey { get; }
     }
 }

@@ -6,5 +6,8 @@ namespace Inventor
     public interface Parameters : IEnumerable
     {
         ModelParameters ModelParameters { get; }
+        UserParameters UserParameters { get; }
+        ParameterTables ParameterTables { get; }
+        DerivedParameterTables DerivedParameterTables { get; }
     }
 }

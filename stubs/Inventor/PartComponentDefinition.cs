@@ -6,6 +6,9 @@ namespace Inventor
         Features Features { get; }
         WorkPoints WorkPoints { get; }
         Parameters Parameters { get; }
+        ReferenceComponents ReferenceComponents { get; }
+        bool IsiPartFactory { get; }
+        bool IsiPartMember { get; }
         GeometryIntent CreateGeometryIntent(object Geometry, object Intent = null);
     }
 }

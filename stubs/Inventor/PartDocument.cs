@@ -1,7 +1,7 @@
 // Part of the stand-in of the host's API: a part document.
 namespace Inventor
 {
-    public interface PartDocument
+    public interface PartDocument : Document
     {
         PartComponentDefinition ComponentDefinition { get; }
     }

@@ -5,5 +5,6 @@ namespace Inventor
     {
         Color CreateColor(byte Red, byte Green, byte Blue, double Opacity = 1.0);
         FaceCollection CreateFaceCollection();
+        ObjectCollection CreateObjectCollection(object Collection);
     }
 }

@@ -21,7 +21,7 @@ namespace Configurator360AddinClient.InventorModel
 		{
 			if (!string.IsNullOrEmpty(_path))
 			{
-				string directoryName = Path.GetDirectoryName(_path);
+				string directoryName = System.IO.Path.GetDirectoryName(_path);
 				if (directoryName != null)
 				{
 					FileSystemUtils.DirectoryDeleteIgnoreReadOnly(directoryName);

@@ -5,7 +5,7 @@ namespace Configurator360AddinClient.InventorModel
 	/// <summary>
 	/// Validate that a document can be uploaded. All checks can result in errors or warnings.
 	/// </summary>
-	class DesignValidityChecker
+	class DesignValidityChecker : IDesignValidityChecker
 	{
 		protected Document topLevelDocument;
 
@@ -37,6 +37,11 @@ namespace Configurator360AddinClient.InventorModel
 			var result = new DesignValidityResult(topLevelDocument.DisplayName);
 			result.AddError(ValidationMessages.UnsupportedDocumentType);
 			return result;
+		}
+
+		DesignValidityResult IDesignValidityChecker.CheckValidity()
+		{
+			return CheckValidity();
 		}
 
 		internal static string WouldWorkInAssemblyMessage(string baseMessage)

@@ -157,7 +157,7 @@ namespace Configurator360AddinClient.WebServiceAdapter
                 adapteeRequestParamset = Array.CreateInstance(GetTypeFromName("CRequestParam"), paramCount);
                 for (int i=0; i<paramCount; i++)
                 {
-                    adapteeRequestParamset[i] = ConstructObject("CRequestParam");
+                    adapteeRequestParamset[i] = (dynamic)ConstructObject("CRequestParam");
                     adapteeRequestParamset[i].mName = paramset[i].mName;
                     adapteeRequestParamset[i].mValue = paramset[i].mValue;
                 }

@@ -1,9 +1,68 @@
+using System;
 using System.Collections.Generic;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 
 namespace Configurator360AddinClient.Wizard_Controls
 {
+    /// <summary>
+    /// Modeless dialog that runs its worker on a background thread and shows what the worker
+    /// reports. The worker may call the IProgressContext members from any thread; Finish closes
+    /// the dialog.
+    /// </summary>
+    public partial class ProgressDialog : Window, IProgressContext
+    {
+        private readonly ProgressWorkerDelegate worker;
+
+        public ProgressDialog(ProgressDialogViewModel viewModel, ProgressWorkerDelegate worker)
+        {
+            this.worker = worker;
+            DataContext = viewModel;
+            InitializeComponent();
+            GotoWebsiteCheckBox.Content = Properties.Resources.OpenWebsiteAfterUpload;
+            Loaded += OnLoaded;
+            Closed += OnClosed;
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ProgressDialogLocationManager.AddDialog(this);
+            var thread = new Thread(() => worker(this)) { IsBackground = true };
+            thread.Start();
+        }
+
+        private void OnClosed(object sender, EventArgs e)
+        {
+            ProgressDialogLocationManager.RemoveDialog(this);
+        }
+
+        public void UpdateTitle(string title)
+        {
+            Dispatcher.BeginInvoke(new Action(() => Title = title));
+        }
+
+        public void UpdateText(string text)
+        {
+            Dispatcher.BeginInvoke(new Action(() => MessageTextBlock.Text = text));
+        }
+
+        public void SetToIndeterminate(bool isIndeterminate)
+        {
+            Dispatcher.BeginInvoke(new Action(() => ProgressBar.IsIndeterminate = isIndeterminate));
+        }
+
+        public void UpdateProgress(double progress)
+        {
+            Dispatcher.BeginInvoke(new Action(() => ProgressBar.Value = progress));
+        }
+
+        public void Finish()
+        {
+            Dispatcher.BeginInvoke(new Action(Close));
+        }
+    }
+
     /// <summary>
     /// Places progress dialogs side by side in slots of equal width. Every access to the list is
     /// under lockObject.
