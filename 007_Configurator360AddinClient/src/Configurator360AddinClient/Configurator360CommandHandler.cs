@@ -186,17 +186,27 @@ namespace Configurator360AddinClient
             // prompt.
             if (!string.IsNullOrEmpty(msg))
             {
-                var vm = new ValidationMessageViewModel() { Message = msg, IsError = result.ErrorCount > 0 };
-
-                var warningDlg = new ValidationMessageDialog(vm);
-
-                InventorWindow.MakeInventorTheOwner(warningDlg);
-
-                // A dialog closed without a result counts as a refusal.
-                return warningDlg.ShowDialog() ?? false;
+                return ShowValidationMessage(msg, result.ErrorCount > 0);
             }
 
             return true;
+        }
+
+
+        /// <summary>
+        /// Shown from its own method, so that where WPF is missing only showing it fails, not the
+        /// check.
+        /// </summary>
+        private static bool ShowValidationMessage(string msg, bool isError)
+        {
+            var vm = new ValidationMessageViewModel() { Message = msg, IsError = isError };
+
+            var warningDlg = new ValidationMessageDialog(vm);
+
+            InventorWindow.MakeInventorTheOwner(warningDlg);
+
+            // A dialog closed without a result counts as a refusal.
+            return warningDlg.ShowDialog() ?? false;
         }
 
 

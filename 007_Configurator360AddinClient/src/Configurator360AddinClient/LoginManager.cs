@@ -56,9 +56,17 @@ namespace Configurator360AddinClient
             // must check it.
             var success = GetInstance().SignOn();
             if (!success)
-                MessageBox.Show(Resources.SignInRequired, Resources.ProductName, MessageBoxButton.OK, MessageBoxImage.Information);
+                ShowSignInRequired();
 
             return success;
+        }
+
+        /// <summary>
+        /// Shown from its own method, so that where WPF is missing only showing it fails.
+        /// </summary>
+        private static void ShowSignInRequired()
+        {
+            MessageBox.Show(Resources.SignInRequired, Resources.ProductName, MessageBoxButton.OK, MessageBoxImage.Information);
         }
 
         internal bool SignOn()

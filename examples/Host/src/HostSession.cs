@@ -9,7 +9,7 @@ using Inventor;
 
 namespace HostExample
 {
-    public class HostSession
+    public partial class HostSession
     {
         public HostSession(HostApplication application)
         {

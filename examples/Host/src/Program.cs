@@ -31,6 +31,19 @@ namespace HostExample
             { "--scheme", UserAction(1, (s, a) => s.ChangeScheme(ParseScheme(a[0]))) },
             { "--activate", UserAction(1, (s, a) => s.ActivateDocument(a[0])) },
             { "--reset-ribbon", UserAction(0, (s, a) => s.ResetRibbon()) },
+            { "--select", UserAction(1, (s, a) => s.Select(a[0])) },
+            { "--delete", UserAction(1, (s, a) => s.Delete(a[0])) },
+            { "--suppress", UserAction(1, (s, a) => s.Suppress(a[0], true)) },
+            { "--unsuppress", UserAction(1, (s, a) => s.Suppress(a[0], false)) },
+            { "--double-click", UserAction(1, (s, a) => s.DoubleClick(a[0])) },
+            { "--hover", UserAction(1, (s, a) => s.Hover(a[0])) },
+            { "--right-click", UserAction(1, (s, a) => s.RightClick(a[0])) },
+            { "--rename", UserAction(2, (s, a) => s.Rename(a[0], a[1])) },
+            { "--rigid-block", UserAction(1, (s, a) => s.RigidBlock(a[0])) },
+            { "--print", UserAction(0, (s, a) => s.PrintDocuments(Console.Out)) },
+            { "--save", UserAction(0, (s, a) => s.Save(null)) },
+            { "--save-to", UserAction(1, (s, a) => s.Save(a[0])) },
+            { "--sign-in", UserAction(0, (s, a) => s.SignIn()) },
         };
 
         public static int Main(string[] args)
@@ -72,7 +85,9 @@ namespace HostExample
             {
                 Console.Error.WriteLine(e.Message);
                 Console.Error.WriteLine("Usage: HostExample [--major N] [--lt] [--icons cobalt|amber] [model files] " +
-                    "[--click INTERNAL_NAME] [--scheme cobalt|amber] [--activate DOCUMENT] [--reset-ribbon] ...");
+                    "[--click INTERNAL_NAME] [--scheme cobalt|amber] [--activate DOCUMENT] [--reset-ribbon] " +
+                    "[--select|--delete|--suppress|--unsuppress|--double-click|--hover|--right-click ENTITY] [--rename ENTITY NAME] " +
+                    "[--rigid-block OCCURRENCE] [--print] [--save] [--save-to FOLDER] [--sign-in] ...");
                 return 2;
             }
 
@@ -90,15 +105,20 @@ namespace HostExample
                 Console.WriteLine(string.Join(" ", new[] { step.Item1 }.Concat(step.Item2)));
                 try
                 {
-                    Actions[step.Item1].Item2(session, step.Item2);
+                    session.AnsweringMessageBoxes(() => Actions[step.Item1].Item2(session, step.Item2));
                 }
                 catch (ArgumentException e)
                 {
                     Console.Error.WriteLine(e.Message);
                     return 1;
                 }
+                catch (Exception e) when (HostSession.IsWpfWindow(e))
+                {
+                    Console.WriteLine("  stopped at a WPF window, which cannot open here ({0})", e.Message);
+                }
             }
             session.PrintRibbons(Console.Out);
+            session.PrintDocuments(Console.Out);
             Console.WriteLine("Deactivate the add-in");
             session.Stop();
             Console.WriteLine("Event handlers still subscribed: {0}", session.HandlerCount);

@@ -56,11 +56,7 @@ namespace Configurator360AddinClient.C360Web
                             ContinueText = message.OkButtonText,
                             ContinueAvailable = message.Level != PublishabilityMessageLevel.Error // to display the Continue link.
                         };
-                        PublishabilityMessageDialog dialog = new PublishabilityMessageDialog(model);
-                        Autodesk.Configurator360AddinBase.InventorWindow.MakeInventorTheOwner(dialog);
-                        // ShowDialog returns a nullable bool. Both false and null count as
-                        // refusal.
-                        if (!(dialog.ShowDialog() == true))
+                        if (!ShowMessageDialog(model))
                         {
                             result2 = false;
                         }
@@ -80,6 +76,19 @@ namespace Configurator360AddinClient.C360Web
                 return result2;
             }
             return true;
+        }
+
+        /// <summary>
+        /// The dialog is shown from its own method, so that where WPF is missing only showing it
+        /// fails, not the whole check.
+        /// </summary>
+        private static bool ShowMessageDialog(PublishabilityMessageViewModel model)
+        {
+            PublishabilityMessageDialog dialog = new PublishabilityMessageDialog(model);
+            Autodesk.Configurator360AddinBase.InventorWindow.MakeInventorTheOwner(dialog);
+            // ShowDialog returns a nullable bool. Both false and null count as
+            // refusal.
+            return dialog.ShowDialog() == true;
         }
 
         /// <summary>

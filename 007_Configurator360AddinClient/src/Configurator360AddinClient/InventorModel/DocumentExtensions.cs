@@ -28,8 +28,7 @@ namespace Configurator360AddinClient.InventorModel
 			{
 				saveRequiredMessage = Properties.Resources.FileNeedSaveWithoutFileName;
 			}
-			var result = System.Windows.MessageBox.Show(saveRequiredMessage, Properties.Resources.ProductName, System.Windows.MessageBoxButton.YesNo);
-			if (result == System.Windows.MessageBoxResult.No)
+			if (!AskToSave(saveRequiredMessage))
 				return false;
 
 			// The result comes from checking again afterwards. A cancelled, skipped or failed save
@@ -38,6 +37,16 @@ namespace Configurator360AddinClient.InventorModel
 
 			// Return false in case the user chooses not to save.
 			return !FileNeedSave();
+		}
+
+		/// <summary>
+		/// False when the user answers No. Asked from its own method, so that where WPF is missing
+		/// only asking fails.
+		/// </summary>
+		private static bool AskToSave(string saveRequiredMessage)
+		{
+			var result = System.Windows.MessageBox.Show(saveRequiredMessage, Properties.Resources.ProductName, System.Windows.MessageBoxButton.YesNo);
+			return result != System.Windows.MessageBoxResult.No;
 		}
 
 		/// <summary>

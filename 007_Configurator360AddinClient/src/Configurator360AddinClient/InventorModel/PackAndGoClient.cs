@@ -116,20 +116,12 @@ namespace Configurator360AddinClient.InventorModel
 		{
 			if (output.ComRegistrationError)
 			{
-				System.Windows.MessageBox.Show(
-						string.Format(Properties.Resources.PackAndGoRegistrationError, "DTInterop.dll"),
-						Properties.Resources.ProductName,
-						System.Windows.MessageBoxButton.OK,
-						System.Windows.MessageBoxImage.Hand);
+				ShowMessage(string.Format(Properties.Resources.PackAndGoRegistrationError, "DTInterop.dll"), false);
 				return true;
 			}
 			else if (!string.IsNullOrEmpty(output.Error))
 			{
-				System.Windows.MessageBox.Show(
-						Properties.Resources.PackAndGoError + System.Environment.NewLine + output.Error,
-						Properties.Resources.ProductName,
-						System.Windows.MessageBoxButton.OK,
-						System.Windows.MessageBoxImage.Hand);
+				ShowMessage(Properties.Resources.PackAndGoError + System.Environment.NewLine + output.Error, false);
 				return true;
 			}
 			else if (FilesAreMissing(output.MissingFiles))
@@ -227,12 +219,21 @@ namespace Configurator360AddinClient.InventorModel
 				sb.AppendLine("...");
 			}
 
+			ShowMessage(sb.ToString(), true);
+			return true;
+		}
+
+		/// <summary>
+		/// Shown from its own method, so that where WPF is missing only showing it fails, not the
+		/// checks. The list of missing files is information; the others are errors.
+		/// </summary>
+		private static void ShowMessage(string text, bool isInformation)
+		{
 			System.Windows.MessageBox.Show(
-				sb.ToString(),
+				text,
 				Properties.Resources.ProductName,
 				System.Windows.MessageBoxButton.OK,
-				System.Windows.MessageBoxImage.Asterisk);
-			return true;
+				isInformation ? System.Windows.MessageBoxImage.Asterisk : System.Windows.MessageBoxImage.Hand);
 		}
 
 		private static string[] FilterMissingFilenames(string[] missingFiles)

@@ -158,12 +158,21 @@ namespace Configurator360AddinClient.InventorModel
 			{
 				return true;
 			}
+			ShowNoOutputMessage();
+			return false;
+		}
+
+		/// <summary>
+		/// Shown from its own method, so that where WPF is missing only showing it fails, not the
+		/// check.
+		/// </summary>
+		private static void ShowNoOutputMessage()
+		{
 			System.Windows.MessageBox.Show(
 				Properties.Resources.PackAndGoNoOutput,
 				Properties.Resources.ProductName,
 				System.Windows.MessageBoxButton.OK,
 				System.Windows.MessageBoxImage.Hand);
-			return false;
 		}
 
 		class AdditionalFileLists
