@@ -3,7 +3,7 @@ using Inventor;
 namespace Configurator360AddinClient.InventorModel
 {
 	/// <summary>
-	/// Validates that Inventor part documents can be uploaded.
+	/// Validates that the host's part documents can be uploaded.
 	/// </summary>
 	class PartValidityChecker : DesignValidityChecker
 	{
