@@ -25,7 +25,7 @@ namespace Autodesk.Configurator360AddinBase
             Rect workArea = SystemParameters.WorkArea;
             window.WindowStartupLocation = WindowStartupLocation.Manual;
             window.Left = workArea.Right - window.Width - movement;
-            window.Top = workArea.Bottom - window.Height;
+            window.Top = workArea.Bottom - window.ActualHeight;
         }
     }
 }

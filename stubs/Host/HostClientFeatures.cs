@@ -212,8 +212,6 @@ namespace Host
 
         public object NativeObject => Feature;
 
-        public string Label => Feature.Name;
-
         public ClientNodeResource OverrideIcon { get; set; }
     }
 

@@ -224,24 +224,6 @@ namespace Host
             m[0, 0] * v.X + m[0, 1] * v.Y + m[0, 2] * v.Z,
             m[1, 0] * v.X + m[1, 1] * v.Y + m[1, 2] * v.Z,
             m[2, 0] * v.X + m[2, 1] * v.Y + m[2, 2] * v.Z);
-
-        public bool IsIdentity
-        {
-            get
-            {
-                for (int i = 0; i < 4; i++)
-                {
-                    for (int j = 0; j < 4; j++)
-                    {
-                        if (Math.Abs(m[i, j] - (i == j ? 1 : 0)) > 1e-12)
-                        {
-                            return false;
-                        }
-                    }
-                }
-                return true;
-            }
-        }
     }
 
     /// <summary>
@@ -256,7 +238,5 @@ namespace Host
         public UnitVector CreateUnitVector(double XCoord, double YCoord, double ZCoord) => new HostUnitVector(new V3(XCoord, YCoord, ZCoord));
 
         public Line CreateLine(Point RootPoint, Vector Direction) => new HostLine(HostPoint.Of(RootPoint), HostVector.Of(Direction));
-
-        public Matrix CreateMatrix() => new HostMatrix();
     }
 }

@@ -376,11 +376,11 @@ namespace Host
         }
 
         /// <summary>
-        /// Indented JSON with each list of numbers (a point, a matrix) on one line.
+        /// Indented JSON with each list of numbers (a point, a matrix) on one line; string values are left as they are.
         /// </summary>
         public static string Format(JObject json) =>
-            System.Text.RegularExpressions.Regex.Replace(json.ToString(), @"\[\s*(-?[\d.eE+-]+(?:,\s*-?[\d.eE+-]+)*)\s*\]",
-                m => "[" + string.Join(", ", m.Groups[1].Value.Split(',').Select(v => v.Trim())) + "]") + Environment.NewLine;
+            System.Text.RegularExpressions.Regex.Replace(json.ToString(), @"""(?:[^""\\]|\\.)*""|\[\s*(-?[\d.eE+-]+(?:,\s*-?[\d.eE+-]+)*)\s*\]",
+                m => !m.Groups[1].Success ? m.Value : "[" + string.Join(", ", m.Groups[1].Value.Split(',').Select(v => v.Trim())) + "]") + Environment.NewLine;
 
         private static void WriteAssembly(HostAssemblyDocument assembly, JObject json, Func<HostDocumentDescriptor, string> relative)
         {

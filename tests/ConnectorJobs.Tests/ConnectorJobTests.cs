@@ -220,6 +220,8 @@ namespace ConnectorJobs.Tests
         {
             Connector connector = CaptureThePinJoint()[0];
             new ClientFeatureCreator(Plate).CreateClientFeature(connector);
+            session.Click(Prefix + "UpdateConnectors");
+            string[] stored = StoredStrings(Plate);
             string folder = Path.Combine(Path.GetTempPath(), "ConnectorJobs.Tests", Guid.NewGuid().ToString("N"));
             session.Save(folder);
 
@@ -229,7 +231,13 @@ namespace ConnectorJobs.Tests
 
             Assert.Equal(JsonConvert.SerializeObject(connector), JsonConvert.SerializeObject(read));
             Assert.Equal(new[] { "Hole", "Corner", "Pin" }, new DocumentConnectors(plate).AllConnectors.Select(c => c.Name));
+            Assert.Contains(stored, v => v.Contains("\"Origin\":["));
+            Assert.Equal(stored, StoredStrings(plate));
             Directory.Delete(folder, true);
         }
+
+        private static string[] StoredStrings(HostDocument document) =>
+            document.AttributeManager.FindAttributeSets().Cast<HostAttributeSet>()
+                .SelectMany(set => set.Attributes.Select(a => set.Name + "." + a.Name + "=" + a.Value)).ToArray();
     }
 }
