@@ -215,6 +215,25 @@ namespace Host
             return values;
         }
 
+        /// <summary>
+        /// In place: the rotation is transposed and the translation taken back through it.
+        /// </summary>
+        public void Invert()
+        {
+            var before = new HostMatrix(ToArray());
+            for (int i = 0; i < 3; i++)
+            {
+                for (int j = 0; j < 3; j++)
+                {
+                    m[i, j] = before[j, i];
+                }
+            }
+            V3 back = TransformVector(new V3(before[0, 3], before[1, 3], before[2, 3]));
+            m[0, 3] = -back.X;
+            m[1, 3] = -back.Y;
+            m[2, 3] = -back.Z;
+        }
+
         public V3 TransformPoint(V3 p) => new V3(
             m[0, 0] * p.X + m[0, 1] * p.Y + m[0, 2] * p.Z + m[0, 3],
             m[1, 0] * p.X + m[1, 1] * p.Y + m[1, 2] * p.Z + m[1, 3],

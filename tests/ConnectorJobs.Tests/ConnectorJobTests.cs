@@ -60,6 +60,23 @@ namespace ConnectorJobs.Tests
             Assert.Equal(new[] { 0.0, 0, 1 }, point.ZAxis);
             Assert.Equal(new[] { 1.0, 0, 0 }, point.XAxis);
             Assert.Equal(HostTransactionState.Ended, App.TransactionManager.Transactions.Single().State);
+            HostBody arrow = Feature("Hole").FeatureDefinition.Graphics.Graphics[0].Nodes[0].Surfaces[0].Body;
+            Assert.Equal(BooleanTypeEnum.kBooleanTypeUnion, arrow.Booleans.Single().Item1);
+        }
+
+        [Fact]
+        public void SavingAConnectorUnderItsOwnNameUpdatesItsSetInPlace()
+        {
+            session.Click(Prefix + "UpdateConnectors");
+            HostClientFeature hole = Feature("Hole");
+            Connector connector = ConnectorOnEntity.ReadConnector(hole);
+            connector.Locked = true;
+
+            new ConnectorOnEntity(hole, Plate).SaveConnector(connector);
+
+            Assert.Equal(1, hole.AttributeSets.Count);
+            Assert.True(ConnectorOnEntity.ReadConnector(hole).Locked);
+            Assert.Equal(new[] { 4.0, 3, 1 }, ConnectorOnEntity.ReadConnectionPoint(hole).Origin);
         }
 
         [Fact]
@@ -213,6 +230,22 @@ namespace ConnectorJobs.Tests
             Connection connection = new DocumentConnections(Assembly).GetConnection(joint);
             Assert.Equal(new[] { "Plate:1", "Pin:1" }, connection.ConnectorInstances.Select(i => i.ComponentOccurrence.Name));
             Assert.All(connection.ConnectorInstances, i => Assert.Equal("Pin", i.Connector.Name));
+        }
+
+        [Fact]
+        public void AJointBetweenTwoFacesOfWhichOneIsGoneIsNotMade()
+        {
+            Connector[] connectors = CaptureThePinJoint();
+            OriginDefinition origin = connectors[0].HalfJoint.OriginDefinition;
+            origin.DefinitionType = AssemblyJointOriginDefinitionType.BetweenTwoFacesOriginDefinitionType;
+            origin.ReferencedFaces = new[] { new PersistentIdentifier(Plate.FindEntity("top"), false), new PersistentIdentifier { ElementIdentifier = "{gone}" } };
+            ComponentOccurrences occurrences = Assembly.ComponentDefinition.Occurrences;
+
+            AssemblyJoint joint = new AssemblyJointFactory(Assembly).CreateJoint(Assembly.ComponentDefinition.Joints,
+                new[] { occurrences.get_ItemByName("Plate:1"), occurrences.get_ItemByName("Pin:1") }, new CapturedJoint(connectors, 0));
+
+            Assert.Null(joint);
+            Assert.Equal(1, Assembly.ComponentDefinition.Joints.Count);
         }
 
         [Fact]

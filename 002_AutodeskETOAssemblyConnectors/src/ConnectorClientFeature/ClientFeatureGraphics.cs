@@ -167,8 +167,9 @@ namespace Autodesk.ETO.AssemblyConnectors.ConnectorClientFeature
                 axisRadius,
                 axisRadius);
 
-            // The result of the boolean is kept in cone, so cone is the body that gets displayed.
-            tbrep.DoBoolean(cone, nozzle, BooleanTypeEnum.kBooleanTypeDifference);
+            // The shaft is joined to the cone; the result of the boolean is kept in cone, so cone is
+            // the body that gets displayed.
+            tbrep.DoBoolean(cone, nozzle, BooleanTypeEnum.kBooleanTypeUnion);
 
             SurfaceGraphics surfaceGraphics = node.AddSurfaceGraphics(cone);
 

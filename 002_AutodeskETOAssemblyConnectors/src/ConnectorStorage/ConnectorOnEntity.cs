@@ -69,9 +69,10 @@ namespace Autodesk.ETO.AssemblyConnectors.ConnectorStorage
             {
                 if (String.Equals(ConnectorAttributes.GetName(set), connector.Name))
                 {
+                    // The set's parent is the entity's set collection, whose parent is the entity.
                     // This is a reference comparison against the stored entity object, so a proxy
                     // for the same feature does not match.
-                    if ((object)set.Parent == entity)
+                    if (((AttributeSets)set.Parent).Parent == entity)
                     {
                         foundConnectorSet = set;
                     }

@@ -100,6 +100,9 @@ namespace Autodesk.ETO.AssemblyConnectors.Connectors
                         // ContainingOccurrence without a common typed interface.
                         ComponentOccurrence containingOccurrence = ((dynamic)intentGeometry).ContainingOccurrence;
                         var m = containingOccurrence.Transformation;
+                        // The transformation takes the occurrence into the assembly, so its inverse
+                        // brings the assembly point back.
+                        m.Invert();
                         pointInAssembly.TransformBy( m );
                     }
                     connectionPoint.Origin = TransientGeometryUtilities.GetCoordinates( pointInAssembly );

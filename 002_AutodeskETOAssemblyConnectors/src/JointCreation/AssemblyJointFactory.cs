@@ -150,9 +150,9 @@ namespace Autodesk.ETO.AssemblyConnectors.JointCreation
         }
 
         /// <summary>
-        /// Returns null without adding anything unless both halves produce an origin intent. The
-        /// occurrences array must hold at least two entries, and HalfJoints must hold two, indexed
-        /// the same way.
+        /// Returns null without adding anything unless both halves produce an origin intent and,
+        /// for an origin between two faces, both faces. The occurrences array must hold at least
+        /// two entries, and HalfJoints must hold two, indexed the same way.
         /// </summary>
         public AssemblyJoint CreateJoint(AssemblyJoints joints, ComponentOccurrence[] occurrences, CapturedJoint capturedJoint)
         {
@@ -173,6 +173,7 @@ namespace Autodesk.ETO.AssemblyConnectors.JointCreation
                 if (originTypes[index] == AssemblyJointOriginDefinitionType.BetweenTwoFacesOriginDefinitionType)
                 {
                     secondaryFaces[index] = this.GetTwoFaces(occurrencesOrDocument[index], capturedJoint.HalfJoints[index].OriginDefinition.ReferencedFaces);
+                    hasMainIntents[index] &= secondaryFaces[index] != null;
                 }
             }
 
@@ -417,9 +418,8 @@ namespace Autodesk.ETO.AssemblyConnectors.JointCreation
         }
 
         /// <summary>
-        /// Expects exactly two identifiers. An identifier that no longer resolves gives a null
-        /// trace and throws on the proxy call. This needs InventorServerGlobal.InventorServer to be
-        /// set.
+        /// Expects exactly two identifiers. An identifier that no longer resolves gives null. This
+        /// needs InventorServerGlobal.InventorServer to be set.
         /// </summary>
         private FaceCollection GetTwoFaces(ComponentOccurrenceOrDocument occurrenceOrDoc, PersistentIdentifier[] faceIdentifiers)
         {
@@ -427,6 +427,10 @@ namespace Autodesk.ETO.AssemblyConnectors.JointCreation
             for (int index = 0; index < 2; index++)
             {
                 var faceTrace = faceIdentifiers[index].GetEntity(occurrenceOrDoc);
+                if (faceTrace == null || faceTrace.Entity == null)
+                {
+                    return null;
+                }
                 facesForTwoFaces.Add(faceTrace.CreateGeometryProxy()); 
             }
 

@@ -51,6 +51,9 @@ namespace Autodesk.C360InventorAddin.ConnectorCreation
                 }
                 catch (Exception)
                 {
+                    // The end limit is read last, so a failure leaves it unset; the start limit
+                    // goes with it to keep the pair whole.
+                    capturedJoint.AngularPositionStartLimit = null;
                 }
             }
         }

@@ -26,8 +26,8 @@ namespace Autodesk.C360InventorAddin.Dialogs
     class ConnectorInComponentUtilities
     {
         /// <summary>
-        /// Recomputes Selectable after a check changes. With exactly one row checked nothing is
-        /// re-enabled here, so a row stays uncheckable once disabled until all checks are cleared.
+        /// Recomputes Selectable after a check changes. With fewer than two rows checked every row
+        /// is enabled again first, then the partners that do not fit a checked row are disabled.
         /// </summary>
         internal static void DisableConnections(ObservableCollection<ConnectorInComponent> connectorsToJoin, AssemblyComponentDefinition componentDefinition)
         {
@@ -44,8 +44,8 @@ namespace Autodesk.C360InventorAddin.Dialogs
                 return;
             }
 
-            // if nothing selected, we should enable all connections - unless there is only one connector in the selection, which we will never join to itself
-            if (selectedConnections.Length == 0)
+            // if fewer than two selected, we should enable all connections - unless there is only one connector in the selection, which we will never join to itself
+            if (selectedConnections.Length < 2)
             {
                 var enableAll = connectorsToJoin.Count > 1;
                 foreach (var thisConnector in connectorsToJoin)

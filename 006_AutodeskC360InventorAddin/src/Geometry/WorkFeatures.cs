@@ -114,7 +114,9 @@ namespace Autodesk.C360InventorAddin.Geometry
                     naming = string.Format("{0}_{1}", name, index);
                 }
             }
-            while (nameIsDuplicate);
+            // A name refused for another reason is refused with every suffix too, so the tries
+            // end after 1000 suffixes and the feature keeps the name it has.
+            while (nameIsDuplicate && index <= 1000);
         }
     }
 }

@@ -72,12 +72,13 @@ namespace Configurator360AddinClient
 
 
 
-            string docPath = doc.FullFileName;
-
             if(!DocumentSaver.SaveFileIfNeeded())
             {
                 return;
             }
+
+            // Read after the save, which gives a new document its file name.
+            string docPath = doc.FullFileName;
 
             bool isAssembly = doc.DocumentType == Inventor.DocumentTypeEnum.kAssemblyDocumentObject;
 

@@ -67,12 +67,13 @@ namespace Configurator360AddinClient
         {
             try
             {
-                directoryPath = Path.GetFullPath(directoryPath);
+                directoryPath = Path.GetFullPath(directoryPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 path = Path.GetFullPath(path);
 
-                // The comparison is a case-insensitive prefix test on the full paths. Paths that
-                // cannot be normalised give false.
-                return path.StartsWith(directoryPath, StringComparison.OrdinalIgnoreCase);
+                // The comparison is a case-insensitive prefix test on the full paths, each ending
+                // in a separator, so a sibling whose name only begins the same is outside. Paths
+                // that cannot be normalised give false.
+                return (path + Path.DirectorySeparatorChar).StartsWith(directoryPath, StringComparison.OrdinalIgnoreCase);
             }
             catch
             {

@@ -153,14 +153,16 @@ namespace Configurator360AddinClient.FileSelection
                 // through _parent. When settingChecked is true, the caller pushes its value down
                 // after this returns, so nothing is recomputed here.
                 AddParentReferences();
+
+                // Set before the check states are refreshed: a folder whose entries all come out
+                // ticked is ticked itself, and ticking an unscanned folder scans it again.
+                // CheckVisibleNodes treats an unscanned folder as a single node and never looks
+                // below it.
+                IsScanned = true;
               
                 // Reference counts are only applied when we're setting up
                 if (!settingChecked)
                     RefreshCheckDependencies();
-
-                // Set last. CheckVisibleNodes treats an unscanned folder as a single node and
-                // never looks below it.
-                IsScanned = true;
             }
         }
 

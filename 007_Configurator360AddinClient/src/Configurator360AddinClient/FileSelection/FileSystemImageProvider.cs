@@ -55,6 +55,8 @@ namespace Configurator360AddinClient.FileSelection
             }
 
             WindowsMedia.ImageSource image = ToImageSource(icon);
+            // The image holds its own copy of the pixels, so the icon's handle is released here.
+            icon.Dispose();
             return image;
         }
 

@@ -119,13 +119,22 @@ namespace Configurator360AddinClient.InventorModel
 				var temporaryFilePath = TempDirectory.GetTemporaryFilePath(Path.GetFileNameWithoutExtension(topLevelFilePath) + ".zip");
 
 				// Create a ZIP containing all the files in the Pack&Go folder
-				using (var zipInputStream = ZipArchiveUtils.CreateZipFromDirectory(packAndGoClient.OutputDirectory))
-				using (var zipOutputStream = new FileStream(temporaryFilePath.Path, FileMode.Create, FileAccess.Write))
+				try
 				{
-					zipInputStream.CopyTo(zipOutputStream);
-					// Assigned only after the copy completes, so an exception here returns
-					// nothing.
-					zipFileToUpload = temporaryFilePath;
+					using (var zipInputStream = ZipArchiveUtils.CreateZipFromDirectory(packAndGoClient.OutputDirectory))
+					using (var zipOutputStream = new FileStream(temporaryFilePath.Path, FileMode.Create, FileAccess.Write))
+					{
+						zipInputStream.CopyTo(zipOutputStream);
+						// Assigned only after the copy completes, so an exception here returns
+						// nothing.
+						zipFileToUpload = temporaryFilePath;
+					}
+				}
+				catch
+				{
+					// The partial zip and its folder go with the failure.
+					temporaryFilePath.Delete();
+					throw;
 				}
 			}
 			return zipFileToUpload;

@@ -132,6 +132,7 @@ namespace Configurator360AddinClient.UI
             if (chosenApp != null)
             {
                 DesignName = chosenApp.DisplayName;
+                OnPropertyChanged("DesignName");
 
                 // A chosen skeleton app switches the type only from IAM_iLogic, and only when this
                 // file has skeletons; other types are left as they are.

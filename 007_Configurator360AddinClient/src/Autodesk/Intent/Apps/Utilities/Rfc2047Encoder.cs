@@ -60,7 +60,9 @@ namespace Autodesk.Intent.Apps.Utilities
 
             StringBuilder encoded = new StringBuilder();
 
-            for (int i = 0; i < requiredLines; i++)
+            // A word shortened to keep a surrogate pair whole can leave a little over for one more
+            // word.
+            for (int i = 0; i < requiredLines || charsRemaining > 0; i++)
             {
                 // requiredLines overcounts when the length is an exact multiple of the word size.
                 // For example, 30 characters gives 3, so the third pass finds nothing left and
@@ -80,6 +82,11 @@ namespace Autodesk.Intent.Apps.Utilities
                 // Each word takes up to 15 input characters, not 15 encoded characters. A
                 // 20-character string gives words of 15 and 5.
                 int charsInSubstring = Math.Min(EncodedWordMaxLength, charsRemaining);
+                // A surrogate pair is never split between two words.
+                if (charsInSubstring < charsRemaining && char.IsHighSurrogate(s[charsConsumed + charsInSubstring - 1]))
+                {
+                    charsInSubstring--;
+                }
                 string encodedSubstring = EncodeSubstring(s.Substring(charsConsumed, charsInSubstring));
                 encoded.Append(encodedSubstring);
 
