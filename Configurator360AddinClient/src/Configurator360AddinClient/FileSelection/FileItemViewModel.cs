@@ -189,15 +189,15 @@ namespace Configurator360AddinClient.FileSelection
         /// Adds any selectedPaths that didn't exist in the preselectedPaths. Used when loading a configurator XML.
 		internal void AddNewlySelectedPaths(List<string> selectedPaths, HashSet<string> preselectedPaths)
         {
-            foreach (FileItemViewModel fivm in Children)
+            foreach (FileItemViewModel child in Children)
             {
-                if (fivm.IsDirectory)
-                    fivm.AddNewlySelectedPaths(selectedPaths, preselectedPaths);
-                else if (fivm.IsChecked == true) {
+                if (child.IsDirectory)
+                    child.AddNewlySelectedPaths(selectedPaths, preselectedPaths);
+                else if (child.IsChecked == true) {
                     // Any ticked file, locked required ones included, is added unless it was
                     // preselected. selectedPaths is not checked for duplicates.
-                    if (! preselectedPaths.Contains(fivm.Path))
-                        selectedPaths.Add(fivm.Path);
+                    if (! preselectedPaths.Contains(child.Path))
+                        selectedPaths.Add(child.Path);
                 }
             }
         }

@@ -43,11 +43,11 @@ namespace Configurator360AddinClient.UI
             message.Inlines.Clear();
 
             message.Inlines.Add(splitMessage[0]);
-            var hyperlink1 = new Hyperlink {NavigateUri = new Uri(MsAdvisoryUrl)};
-            hyperlink1.Inlines.Add(Properties.Resources.CannotShowHtmlMessageArgument0);
-            hyperlink1.ToolTip = MsAdvisoryUrl;
-            hyperlink1.RequestNavigate += MicrosoftLink_RequestNavigate;
-            message.Inlines.Add(hyperlink1);
+            var microsoftLink = new Hyperlink {NavigateUri = new Uri(MsAdvisoryUrl)};
+            microsoftLink.Inlines.Add(Properties.Resources.CannotShowHtmlMessageArgument0);
+            microsoftLink.ToolTip = MsAdvisoryUrl;
+            microsoftLink.RequestNavigate += MicrosoftLink_RequestNavigate;
+            message.Inlines.Add(microsoftLink);
             if (splitMessage.Length > 1)
             {
                 message.Inlines.Add(splitMessage[1]);
