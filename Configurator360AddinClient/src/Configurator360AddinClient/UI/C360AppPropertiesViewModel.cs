@@ -375,8 +375,7 @@ namespace Configurator360AddinClient.UI
         {
             get
             {
-                var choices = new List<ApplicationType> {ApplicationType.IAM_iLogic, ApplicationType.IAM_skeleton};
-                return choices;
+                return new List<ApplicationType> {ApplicationType.IAM_iLogic, ApplicationType.IAM_skeleton};
             }
         }
 
