@@ -3,7 +3,7 @@ using System.IO;
 namespace Configurator360AddinClient.InventorModel
 {
 	/// <summary>
-	/// Deesignates a file that must be deleted through DeletableFileAndContainingDirectory, a directory that cannot be visited after this
+	/// Designates a file that must be deleted with its containing directory, a directory that cannot be visited after this
 	/// object goes out of scope.
 	/// </summary>
 	class DeletableFileAndDirectory : DeletableFile
