@@ -397,12 +397,12 @@ namespace Autodesk.Configurator360Addin
             }
             m_dllDir = dirPath;
 
-            m_List.Add("WPFToolkit.dll");
+            m_dllNames.Add("WPFToolkit.dll");
 
             AppDomain.CurrentDomain.AssemblyResolve += currentDomain_AssemblyResolve;
         }
 
-        List<string> m_List = new List<string>();
+        List<string> m_dllNames = new List<string>();
 
         /// <summary>
         /// Event handler for assembly resolution events from the application domain.
@@ -428,7 +428,7 @@ namespace Autodesk.Configurator360Addin
             }
 
             // The match is case sensitive, so the name must be spelled exactly as listed.
-            if (!m_List.Contains(dllName))
+            if (!m_dllNames.Contains(dllName))
             {
                 return null;
             }
