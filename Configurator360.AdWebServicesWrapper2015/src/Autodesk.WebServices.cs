@@ -196,7 +196,7 @@ namespace Autodesk.WebServices
 		}
 
 		[HandleProcessCorruptedStateExceptions]
-		protected virtual void Dispose([In][MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([In][MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 		}
 
@@ -673,7 +673,7 @@ namespace Autodesk.WebServices
 		}
 
 		[HandleProcessCorruptedStateExceptions]
-		protected virtual void Dispose([In][MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([In][MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 		}
 
@@ -741,11 +741,11 @@ namespace msclr.interop
 			}
 		}
 
-		protected virtual void Dispose([In][MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([In][MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// Only the explicit Dispose path cleans up. On the finalizer path the listed managed
 			// objects may already have been finalized.
-			if (A_0)
+			if (disposing)
 			{
 				this.CleanUp();
 			}
@@ -776,9 +776,9 @@ namespace msclr.interop
 		}
 
 		[HandleProcessCorruptedStateExceptions]
-		protected virtual unsafe void Dispose([In][MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual unsafe void Dispose([In][MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (!A_0)
+			if (!disposing)
 			{
 				this.ReleaseUnmanaged();
 				return;
@@ -828,9 +828,9 @@ namespace msclr.interop
 		}
 
 		[HandleProcessCorruptedStateExceptions]
-		protected virtual void Dispose([In][MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([In][MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (!A_0)
+			if (!disposing)
 			{
 				this.ReleaseUnmanaged();
 				return;
