@@ -280,25 +280,25 @@ namespace Autodesk.WebServices
 		public unsafe int GetLoginStateFile(ref string file)
 		{
 			char* value;
-			void* num;
-			int num1 = Module1.ki(Module1.kf(), (char*)0L, 0);
-			int num2 = num1 + 1;
+			void* byteCount;
+			int length = Module1.ki(Module1.kf(), (char*)0L, 0);
+			int bufferLength = length + 1;
 			// The byte count is characters times 2 for UTF-16. A length of 10 gives 11 characters
 			// and 22 bytes. Any count above Int64.MaxValue becomes all ones instead of a doubled
 			// value that would wrap.
-			UInt64 num3 = (UInt64)num2;
-			if (num3 <= (UInt64)9223372036854775807L)
+			UInt64 charCount = (UInt64)bufferLength;
+			if (charCount <= (UInt64)9223372036854775807L)
 			{
-				num = (void*)(num3 * (UInt64)2);
+				byteCount = (void*)(charCount * (UInt64)2);
 			}
 			else
 			{
-				num = (void*)-1L;
+				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)num));
-			// The size here is in characters (num2), while the request above was in bytes. The two
-			// units must not be swapped.
-			Module1.ki(Module1.kf(), value, num2);
+			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			// The size here is in characters (bufferLength), while the request above was in bytes.
+			// The two units must not be swapped.
+			Module1.ki(Module1.kf(), value, bufferLength);
 			// A null buffer gives a null string, not an empty one, and the pointer is still passed
 			// to kb below.
 			if (value == null)
@@ -310,26 +310,26 @@ namespace Autodesk.WebServices
 				file = new String(value);
 			}
 			Module1.kb((void*)value);
-			return num1;
+			return length;
 		}
 
 		public unsafe int GetLoginUserName(ref string name)
 		{
 			char* value;
-			void* num;
-			int num1 = Module1.kj(Module1.kf(), (char*)0L, 0);
-			int num2 = num1 + 1;
-			UInt64 num3 = (UInt64)num2;
-			if (num3 <= (UInt64)9223372036854775807L)
+			void* byteCount;
+			int length = Module1.kj(Module1.kf(), (char*)0L, 0);
+			int bufferLength = length + 1;
+			UInt64 charCount = (UInt64)bufferLength;
+			if (charCount <= (UInt64)9223372036854775807L)
 			{
-				num = (void*)(num3 * (UInt64)2);
+				byteCount = (void*)(charCount * (UInt64)2);
 			}
 			else
 			{
-				num = (void*)-1L;
+				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)num));
-			Module1.kj(Module1.kf(), value, num2);
+			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			Module1.kj(Module1.kf(), value, bufferLength);
 			if (value == null)
 			{
 				name = null;
@@ -339,26 +339,26 @@ namespace Autodesk.WebServices
 				name = new String(value);
 			}
 			Module1.kb((void*)value);
-			return num1;
+			return length;
 		}
 
 		public unsafe int GetUserId(ref string id)
 		{
 			char* value;
-			void* num;
-			int num1 = Module1.kk(Module1.kf(), (char*)0L, 0);
-			int num2 = num1 + 1;
-			UInt64 num3 = (UInt64)num2;
-			if (num3 <= (UInt64)9223372036854775807L)
+			void* byteCount;
+			int length = Module1.kk(Module1.kf(), (char*)0L, 0);
+			int bufferLength = length + 1;
+			UInt64 charCount = (UInt64)bufferLength;
+			if (charCount <= (UInt64)9223372036854775807L)
 			{
-				num = (void*)(num3 * (UInt64)2);
+				byteCount = (void*)(charCount * (UInt64)2);
 			}
 			else
 			{
-				num = (void*)-1L;
+				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)num));
-			Module1.kk(Module1.kf(), value, num2);
+			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			Module1.kk(Module1.kf(), value, bufferLength);
 			if (value == null)
 			{
 				id = null;
@@ -368,26 +368,26 @@ namespace Autodesk.WebServices
 				id = new String(value);
 			}
 			Module1.kb((void*)value);
-			return num1;
+			return length;
 		}
 
 		public unsafe int GetUserEmail(ref string email)
 		{
 			char* value;
-			void* num;
-			int num1 = Module1.kl(Module1.kf(), (char*)0L, 0);
-			int num2 = num1 + 1;
-			UInt64 num3 = (UInt64)num2;
-			if (num3 <= (UInt64)9223372036854775807L)
+			void* byteCount;
+			int length = Module1.kl(Module1.kf(), (char*)0L, 0);
+			int bufferLength = length + 1;
+			UInt64 charCount = (UInt64)bufferLength;
+			if (charCount <= (UInt64)9223372036854775807L)
 			{
-				num = (void*)(num3 * (UInt64)2);
+				byteCount = (void*)(charCount * (UInt64)2);
 			}
 			else
 			{
-				num = (void*)-1L;
+				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)num));
-			Module1.kl(Module1.kf(), value, num2);
+			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			Module1.kl(Module1.kf(), value, bufferLength);
 			if (value == null)
 			{
 				email = null;
@@ -397,26 +397,26 @@ namespace Autodesk.WebServices
 				email = new String(value);
 			}
 			Module1.kb((void*)value);
-			return num1;
+			return length;
 		}
 
 		public unsafe int GetUserFirstName(ref string fname)
 		{
 			char* value;
-			void* num;
-			int num1 = Module1.km(Module1.kf(), (char*)0L, 0);
-			int num2 = num1 + 1;
-			UInt64 num3 = (UInt64)num2;
-			if (num3 <= (UInt64)9223372036854775807L)
+			void* byteCount;
+			int length = Module1.km(Module1.kf(), (char*)0L, 0);
+			int bufferLength = length + 1;
+			UInt64 charCount = (UInt64)bufferLength;
+			if (charCount <= (UInt64)9223372036854775807L)
 			{
-				num = (void*)(num3 * (UInt64)2);
+				byteCount = (void*)(charCount * (UInt64)2);
 			}
 			else
 			{
-				num = (void*)-1L;
+				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)num));
-			Module1.km(Module1.kf(), value, num2);
+			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			Module1.km(Module1.kf(), value, bufferLength);
 			if (value == null)
 			{
 				fname = null;
@@ -426,26 +426,26 @@ namespace Autodesk.WebServices
 				fname = new String(value);
 			}
 			Module1.kb((void*)value);
-			return num1;
+			return length;
 		}
 
 		public unsafe int GetUserLastName(ref string lname)
 		{
 			char* value;
-			void* num;
-			int num1 = Module1.kn(Module1.kf(), (char*)0L, 0);
-			int num2 = num1 + 1;
-			UInt64 num3 = (UInt64)num2;
-			if (num3 <= (UInt64)9223372036854775807L)
+			void* byteCount;
+			int length = Module1.kn(Module1.kf(), (char*)0L, 0);
+			int bufferLength = length + 1;
+			UInt64 charCount = (UInt64)bufferLength;
+			if (charCount <= (UInt64)9223372036854775807L)
 			{
-				num = (void*)(num3 * (UInt64)2);
+				byteCount = (void*)(charCount * (UInt64)2);
 			}
 			else
 			{
-				num = (void*)-1L;
+				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)num));
-			Module1.kn(Module1.kf(), value, num2);
+			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			Module1.kn(Module1.kf(), value, bufferLength);
 			if (value == null)
 			{
 				lname = null;
@@ -455,7 +455,7 @@ namespace Autodesk.WebServices
 				lname = new String(value);
 			}
 			Module1.kb((void*)value);
-			return num1;
+			return length;
 		}
 
 		/// <summary>
@@ -499,22 +499,22 @@ namespace Autodesk.WebServices
 		public unsafe int GetAccessToken(ref string token)
 		{
 			char* value;
-			void* num;
-			int num1 = Module1.kp(Module1.kf(), (char*)0L, 0);
-			if (num1 != 0)
+			void* byteCount;
+			int length = Module1.kp(Module1.kf(), (char*)0L, 0);
+			if (length != 0)
 			{
-				int num2 = num1 + 1;
-				UInt64 num3 = (UInt64)num2;
-				if (num3 <= (UInt64)9223372036854775807L)
+				int bufferLength = length + 1;
+				UInt64 charCount = (UInt64)bufferLength;
+				if (charCount <= (UInt64)9223372036854775807L)
 				{
-					num = (void*)(num3 * (UInt64)2);
+					byteCount = (void*)(charCount * (UInt64)2);
 				}
 				else
 				{
-					num = (void*)-1L;
+					byteCount = (void*)-1L;
 				}
-				value = (char*)((void*)Module1.ls((UInt64)num));
-				Module1.kp(Module1.kf(), value, num2);
+				value = (char*)((void*)Module1.ls((UInt64)byteCount));
+				Module1.kp(Module1.kf(), value, bufferLength);
 				if (value == null)
 				{
 					token = null;
@@ -529,7 +529,7 @@ namespace Autodesk.WebServices
 			{
 				token = String.Empty;
 			}
-			return num1;
+			return length;
 		}
 
 		public unsafe uint GetLoginExpiryDate()
@@ -608,17 +608,17 @@ namespace Autodesk.WebServices
 		{
 			char* value;
 			int length = Module1.la(Module1.kf(), urlCode, (char*)0L, 0);
-			UInt64 num = (UInt64)(length + 1);
-			void* num1;
-			if (num <= (UInt64)9223372036854775807L)
+			UInt64 charCount = (UInt64)(length + 1);
+			void* byteCount;
+			if (charCount <= (UInt64)9223372036854775807L)
 			{
-				num1 = (void*)(num * (UInt64)2);
+				byteCount = (void*)(charCount * (UInt64)2);
 			}
 			else
 			{
-				num1 = (void*)-1L;
+				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)num1));
+			value = (char*)((void*)Module1.ls((UInt64)byteCount));
 			Module1.la(Module1.kf(), urlCode, value, length + 1);
 			if (value == null)
 			{
@@ -641,7 +641,7 @@ namespace Autodesk.WebServices
 		public unsafe bool InitiateLogin(ref string pszUrl)
 		{
 			char* value = (char*)((void*)Module1.ls((UInt64)2048));
-			bool num = Module1.lb(Module1.kf(), value, 1024);
+			bool initiated = Module1.lb(Module1.kf(), value, 1024);
 			if (value == null)
 			{
 				pszUrl = null;
@@ -651,7 +651,7 @@ namespace Autodesk.WebServices
 				pszUrl = new String(value);
 			}
 			Module1.kb((void*)value);
-			return num;
+			return initiated;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
