@@ -281,21 +281,21 @@ namespace Autodesk.WebServices
 		{
 			char* value;
 			void* byteCount;
-			int length = Module1.ki(Module1.kf(), (char*)0L, 0);
+			int length = Module1.ki(Module1.kf(), null, 0);
 			int bufferLength = length + 1;
 			// The byte count is characters times 2 for UTF-16. A length of 10 gives 11 characters
 			// and 22 bytes. Any count above Int64.MaxValue becomes all ones instead of a doubled
 			// value that would wrap.
 			UInt64 charCount = (UInt64)bufferLength;
-			if (charCount <= (UInt64)9223372036854775807L)
+			if (charCount <= Int64.MaxValue)
 			{
-				byteCount = (void*)(charCount * (UInt64)2);
+				byteCount = (void*)(charCount * 2);
 			}
 			else
 			{
 				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			value = (char*)Module1.ls((UInt64)byteCount);
 			// The size here is in characters (bufferLength), while the request above was in bytes.
 			// The two units must not be swapped.
 			Module1.ki(Module1.kf(), value, bufferLength);
@@ -309,7 +309,7 @@ namespace Autodesk.WebServices
 			{
 				file = new String(value);
 			}
-			Module1.kb((void*)value);
+			Module1.kb(value);
 			return length;
 		}
 
@@ -317,18 +317,18 @@ namespace Autodesk.WebServices
 		{
 			char* value;
 			void* byteCount;
-			int length = Module1.kj(Module1.kf(), (char*)0L, 0);
+			int length = Module1.kj(Module1.kf(), null, 0);
 			int bufferLength = length + 1;
 			UInt64 charCount = (UInt64)bufferLength;
-			if (charCount <= (UInt64)9223372036854775807L)
+			if (charCount <= Int64.MaxValue)
 			{
-				byteCount = (void*)(charCount * (UInt64)2);
+				byteCount = (void*)(charCount * 2);
 			}
 			else
 			{
 				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			value = (char*)Module1.ls((UInt64)byteCount);
 			Module1.kj(Module1.kf(), value, bufferLength);
 			if (value == null)
 			{
@@ -338,7 +338,7 @@ namespace Autodesk.WebServices
 			{
 				name = new String(value);
 			}
-			Module1.kb((void*)value);
+			Module1.kb(value);
 			return length;
 		}
 
@@ -346,18 +346,18 @@ namespace Autodesk.WebServices
 		{
 			char* value;
 			void* byteCount;
-			int length = Module1.kk(Module1.kf(), (char*)0L, 0);
+			int length = Module1.kk(Module1.kf(), null, 0);
 			int bufferLength = length + 1;
 			UInt64 charCount = (UInt64)bufferLength;
-			if (charCount <= (UInt64)9223372036854775807L)
+			if (charCount <= Int64.MaxValue)
 			{
-				byteCount = (void*)(charCount * (UInt64)2);
+				byteCount = (void*)(charCount * 2);
 			}
 			else
 			{
 				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			value = (char*)Module1.ls((UInt64)byteCount);
 			Module1.kk(Module1.kf(), value, bufferLength);
 			if (value == null)
 			{
@@ -367,7 +367,7 @@ namespace Autodesk.WebServices
 			{
 				id = new String(value);
 			}
-			Module1.kb((void*)value);
+			Module1.kb(value);
 			return length;
 		}
 
@@ -375,18 +375,18 @@ namespace Autodesk.WebServices
 		{
 			char* value;
 			void* byteCount;
-			int length = Module1.kl(Module1.kf(), (char*)0L, 0);
+			int length = Module1.kl(Module1.kf(), null, 0);
 			int bufferLength = length + 1;
 			UInt64 charCount = (UInt64)bufferLength;
-			if (charCount <= (UInt64)9223372036854775807L)
+			if (charCount <= Int64.MaxValue)
 			{
-				byteCount = (void*)(charCount * (UInt64)2);
+				byteCount = (void*)(charCount * 2);
 			}
 			else
 			{
 				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			value = (char*)Module1.ls((UInt64)byteCount);
 			Module1.kl(Module1.kf(), value, bufferLength);
 			if (value == null)
 			{
@@ -396,7 +396,7 @@ namespace Autodesk.WebServices
 			{
 				email = new String(value);
 			}
-			Module1.kb((void*)value);
+			Module1.kb(value);
 			return length;
 		}
 
@@ -404,18 +404,18 @@ namespace Autodesk.WebServices
 		{
 			char* value;
 			void* byteCount;
-			int length = Module1.km(Module1.kf(), (char*)0L, 0);
+			int length = Module1.km(Module1.kf(), null, 0);
 			int bufferLength = length + 1;
 			UInt64 charCount = (UInt64)bufferLength;
-			if (charCount <= (UInt64)9223372036854775807L)
+			if (charCount <= Int64.MaxValue)
 			{
-				byteCount = (void*)(charCount * (UInt64)2);
+				byteCount = (void*)(charCount * 2);
 			}
 			else
 			{
 				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			value = (char*)Module1.ls((UInt64)byteCount);
 			Module1.km(Module1.kf(), value, bufferLength);
 			if (value == null)
 			{
@@ -425,7 +425,7 @@ namespace Autodesk.WebServices
 			{
 				fname = new String(value);
 			}
-			Module1.kb((void*)value);
+			Module1.kb(value);
 			return length;
 		}
 
@@ -433,18 +433,18 @@ namespace Autodesk.WebServices
 		{
 			char* value;
 			void* byteCount;
-			int length = Module1.kn(Module1.kf(), (char*)0L, 0);
+			int length = Module1.kn(Module1.kf(), null, 0);
 			int bufferLength = length + 1;
 			UInt64 charCount = (UInt64)bufferLength;
-			if (charCount <= (UInt64)9223372036854775807L)
+			if (charCount <= Int64.MaxValue)
 			{
-				byteCount = (void*)(charCount * (UInt64)2);
+				byteCount = (void*)(charCount * 2);
 			}
 			else
 			{
 				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			value = (char*)Module1.ls((UInt64)byteCount);
 			Module1.kn(Module1.kf(), value, bufferLength);
 			if (value == null)
 			{
@@ -454,7 +454,7 @@ namespace Autodesk.WebServices
 			{
 				lname = new String(value);
 			}
-			Module1.kb((void*)value);
+			Module1.kb(value);
 			return length;
 		}
 
@@ -471,7 +471,7 @@ namespace Autodesk.WebServices
 				return false;
 			}
 			userInfoXml = new String(value);
-			Module1.kb((void*)value);
+			Module1.kb(value);
 			return true;
 		}
 
@@ -500,20 +500,20 @@ namespace Autodesk.WebServices
 		{
 			char* value;
 			void* byteCount;
-			int length = Module1.kp(Module1.kf(), (char*)0L, 0);
+			int length = Module1.kp(Module1.kf(), null, 0);
 			if (length != 0)
 			{
 				int bufferLength = length + 1;
 				UInt64 charCount = (UInt64)bufferLength;
-				if (charCount <= (UInt64)9223372036854775807L)
+				if (charCount <= Int64.MaxValue)
 				{
-					byteCount = (void*)(charCount * (UInt64)2);
+					byteCount = (void*)(charCount * 2);
 				}
 				else
 				{
 					byteCount = (void*)-1L;
 				}
-				value = (char*)((void*)Module1.ls((UInt64)byteCount));
+				value = (char*)Module1.ls((UInt64)byteCount);
 				Module1.kp(Module1.kf(), value, bufferLength);
 				if (value == null)
 				{
@@ -523,7 +523,7 @@ namespace Autodesk.WebServices
 				{
 					token = new String(value);
 				}
-				Module1.kb((void*)value);
+				Module1.kb(value);
 			}
 			else
 			{
@@ -574,7 +574,7 @@ namespace Autodesk.WebServices
 				}
 				char* value = Module1.kx(Module1.kf(), context.marshal_as(url), names, values, count, (int)method, (int)mode, context.marshal_as(consumerKey), context.marshal_as(consumerSecret));
 				String signedRequest = (value == null ? null : new String(value));
-				Module1.kb((void*)value);
+				Module1.kb(value);
 				return signedRequest;
 			}
 		}
@@ -585,7 +585,7 @@ namespace Autodesk.WebServices
 			{
 				char* value = Module1.ky(Module1.kf(), context.marshal_as(url), isEncoded);
 				String signedUrl = (value == null ? null : new String(value));
-				Module1.kb((void*)value);
+				Module1.kb(value);
 				return signedUrl;
 			}
 		}
@@ -607,18 +607,18 @@ namespace Autodesk.WebServices
 		public unsafe int GetUrl(WebServicesUrlCode urlCode, ref string url)
 		{
 			char* value;
-			int length = Module1.la(Module1.kf(), urlCode, (char*)0L, 0);
+			int length = Module1.la(Module1.kf(), urlCode, null, 0);
 			UInt64 charCount = (UInt64)(length + 1);
 			void* byteCount;
-			if (charCount <= (UInt64)9223372036854775807L)
+			if (charCount <= Int64.MaxValue)
 			{
-				byteCount = (void*)(charCount * (UInt64)2);
+				byteCount = (void*)(charCount * 2);
 			}
 			else
 			{
 				byteCount = (void*)-1L;
 			}
-			value = (char*)((void*)Module1.ls((UInt64)byteCount));
+			value = (char*)Module1.ls((UInt64)byteCount);
 			Module1.la(Module1.kf(), urlCode, value, length + 1);
 			if (value == null)
 			{
@@ -628,7 +628,7 @@ namespace Autodesk.WebServices
 			{
 				url = new String(value);
 			}
-			Module1.kb((void*)value);
+			Module1.kb(value);
 			return length;
 		}
 
@@ -640,7 +640,7 @@ namespace Autodesk.WebServices
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool InitiateLogin(ref string pszUrl)
 		{
-			char* value = (char*)((void*)Module1.ls((UInt64)2048));
+			char* value = (char*)Module1.ls(2048);
 			bool initiated = Module1.lb(Module1.kf(), value, 1024);
 			if (value == null)
 			{
@@ -650,7 +650,7 @@ namespace Autodesk.WebServices
 			{
 				pszUrl = new String(value);
 			}
-			Module1.kb((void*)value);
+			Module1.kb(value);
 			return initiated;
 		}
 
@@ -767,12 +767,12 @@ namespace msclr.interop
 
 		private unsafe void ReleaseManaged()
 		{
-			Module1.kb((void*)this._ptr);
+			Module1.kb(this._ptr);
 		}
 
 		private unsafe void ReleaseUnmanaged()
 		{
-			Module1.kb((void*)this._ptr);
+			Module1.kb(this._ptr);
 		}
 
 		[HandleProcessCorruptedStateExceptions]
