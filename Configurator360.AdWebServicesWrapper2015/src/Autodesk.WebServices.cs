@@ -63,17 +63,16 @@ namespace Autodesk.WebServices
 		/// </summary>
 		public CWebServicesConfiguration()
 		{
-			System.String str = "";
-			this.m_key = str;
-			this.m_secret = str;
-			this.m_serialNumber = str;
-			this.m_productLineCode = str;
-			this.m_cipUserId = str;
-			this.m_release = str;
-			this.m_master = str;
-			this.m_build = str;
-			this.m_featureName = str;
-			this.m_featureVersion = str;
+			this.m_key = "";
+			this.m_secret = "";
+			this.m_serialNumber = "";
+			this.m_productLineCode = "";
+			this.m_cipUserId = "";
+			this.m_release = "";
+			this.m_master = "";
+			this.m_build = "";
+			this.m_featureName = "";
+			this.m_featureVersion = "";
 			this.m_server = CServer.ProductionServer;
 		}
 
@@ -807,8 +806,7 @@ namespace msclr.interop
 		/// </summary>
 		public unsafe UnicodeStringMarshaller(char** _to_object, String _from_object)
 		{
-			IntPtr intPtr = Marshal.StringToHGlobalUni(_from_object);
-			this._ip = intPtr;
+			this._ip = Marshal.StringToHGlobalUni(_from_object);
 			*_to_object = (char*)this._ip.ToPointer();
 		}
 
