@@ -908,36 +908,31 @@ namespace b
 		/// </summary>
 		public override string ToString()
 		{
-			String str;
-			String str1;
+			String nestedText;
+			String innerText;
 			if (base.InnerException != null)
 			{
-				str1 = base.InnerException.ToString();
+				innerText = base.InnerException.ToString();
 			}
 			else
 			{
-				str1 = String.Empty;
+				innerText = String.Empty;
 			}
 			if (this.NestedException != null)
 			{
-				str = this.NestedException.ToString();
+				nestedText = this.NestedException.ToString();
 			}
 			else
 			{
-				str = String.Empty;
+				nestedText = String.Empty;
 			}
-			Object[] type = new object[4];
-			type[0] = base.GetType();
+			Object[] args = new object[4];
+			args[0] = base.GetType();
 			String message = base.Message;
-			object obj = (message == null ? String.Empty : message);
-			type[1] = obj;
-			String str2 = str1;
-			String str3 = (str2 == null ? String.Empty : str2);
-			type[2] = str3;
-			String str4 = str;
-			String str5 = (str4 == null ? String.Empty : str4);
-			type[3] = str5;
-			return String.Format(ModuleLoadExceptionHandlerException.formatString, type);
+			args[1] = (message == null ? String.Empty : message);
+			args[2] = (innerText == null ? String.Empty : innerText);
+			args[3] = (nestedText == null ? String.Empty : nestedText);
+			return String.Format(ModuleLoadExceptionHandlerException.formatString, args);
 		}
 
 		/// <summary>
