@@ -976,14 +976,14 @@ namespace b
 		[SecuritySafeCritical]
 		internal void AddHandler(EventHandler handler)
 		{
-			Boolean flag = false;
+			Boolean lockTaken = false;
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 				RuntimeHelpers.PrepareConstrainedRegions();
 				// Entering with a flag lets the finally block release the lock only if it was
 				// actually taken.
-				Monitor.Enter(ModuleUninitializer.@lock, ref flag);
+				Monitor.Enter(ModuleUninitializer.@lock, ref lockTaken);
 				// The delegate is prepared at registration, so it is ready before it has to run on
 				// the unload path.
 				RuntimeHelpers.PrepareDelegate(handler);
@@ -991,7 +991,7 @@ namespace b
 			}
 			finally
 			{
-				if (flag)
+				if (lockTaken)
 				{
 					Monitor.Exit(ModuleUninitializer.@lock);
 				}
@@ -1002,14 +1002,14 @@ namespace b
 		[SecurityCritical]
 		private void SingletonDomainUnload(Object source, EventArgs arguments)
 		{
-			Boolean flag = false;
+			Boolean lockTaken = false;
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 				RuntimeHelpers.PrepareConstrainedRegions();
 				// Holding the same lock as AddHandler keeps the stack from changing while it is
 				// enumerated.
-				Monitor.Enter(ModuleUninitializer.@lock, ref flag);
+				Monitor.Enter(ModuleUninitializer.@lock, ref lockTaken);
 				IEnumerator enumerator = this.GetEnumerator();
 				try
 				{
@@ -1031,7 +1031,7 @@ namespace b
 			}
 			finally
 			{
-				if (flag)
+				if (lockTaken)
 				{
 					Monitor.Exit(ModuleUninitializer.@lock);
 				}
