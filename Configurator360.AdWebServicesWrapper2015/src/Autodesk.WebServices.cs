@@ -848,7 +848,7 @@ namespace msclr.interop
 	}
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
 	[Serializable]
 	internal class ModuleLoadException : Exception
@@ -1146,7 +1146,7 @@ internal struct NativeBlock8
 	private Int64 _data;
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
