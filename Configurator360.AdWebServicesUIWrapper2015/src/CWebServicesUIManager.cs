@@ -35,10 +35,10 @@ namespace Autodesk.WebServicesUI
         public void SetHostApplicationWindow(IntPtr wnd)
         {
             unsafe
-                {
-                    HWND__* realWnd = (HWND__*)wnd.ToPointer();
-                    Module1.jl(Module1.jk(), realWnd);
-                }
+            {
+                HWND__* realWnd = (HWND__*)wnd.ToPointer();
+                Module1.jl(Module1.jk(), realWnd);
+            }
         }
 
         public unsafe void SetCurrentLocale(string locale)
