@@ -76,10 +76,10 @@ namespace Autodesk.Configurator360.PackAndGoRunner
 
                 // Call SearchForReferencedFiles method to find
                 // out which files are referenced that may not exist.
-                package.SearchForReferencedFiles(out string[] referencedFilenames, out object _missingFiles);
+                package.SearchForReferencedFiles(out string[] referencedFilenames, out object missingFiles);
                 // MissingFiles comes back as an untyped object; only a non-empty string array is
                 // copied, so the field stays null and is left out of the JSON otherwise.
-                if (_missingFiles is string[] missingFilenames && missingFilenames.Length > 0)
+                if (missingFiles is string[] missingFilenames && missingFilenames.Length > 0)
                 {
                     output.MissingFiles = missingFilenames;
                 }
@@ -191,14 +191,14 @@ namespace Autodesk.Configurator360.PackAndGoRunner
         {
             string containingFolder = Path.GetDirectoryName(topLevelFilePath);
 
-            IList<string> allInventorFilessFilePaths = DirectoryScanner.GetAllFilesOfType(containingFolder, inventorFilesWanted: true);
+            IList<string> allInventorFilePaths = DirectoryScanner.GetAllFilesOfType(containingFolder, inventorFilesWanted: true);
 
             // The set also makes the result order unspecified, so callers must not rely on the
             // order of the incoming array.
             var allFilePaths = new HashSet<string>(additionalFiles, StringComparer.OrdinalIgnoreCase);
 
             // Add all Inventor files from the folder scan into the set that is ready to be returned.
-            allFilePaths.UnionWith(allInventorFilessFilePaths);
+            allFilePaths.UnionWith(allInventorFilePaths);
 
             return allFilePaths.ToArray();
         }
