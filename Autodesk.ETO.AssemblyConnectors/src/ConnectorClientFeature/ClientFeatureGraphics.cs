@@ -118,8 +118,7 @@ namespace Autodesk.ETO.AssemblyConnectors.ConnectorClientFeature
                 }
                 else
                 {
-                    double[] xAxis = DoubleArray3DMath.GetArbitraryOrthogonal(connectionLocation.ZAxis);
-                    connectorAxes[0] = xAxis;
+                    connectorAxes[0] = DoubleArray3DMath.GetArbitraryOrthogonal(connectionLocation.ZAxis);
                 }
                 connectorAxes[1] = DoubleArray3DMath.CrossProduct(connectorAxes[2], connectorAxes[0]);
             }
@@ -145,9 +144,9 @@ namespace Autodesk.ETO.AssemblyConnectors.ConnectorClientFeature
             Point coneBasePoint = originPoint.Copy();
             coneBasePoint.TranslateBy(TransientGeometryUtilities.CreateVector(coneVector));
 
-            double[] vector = DoubleArray3DMath.Scale(connectorAxes[axis], axisLength);
+            double[] tipVector = DoubleArray3DMath.Scale(connectorAxes[axis], axisLength);
             Point tipPoint = originPoint.Copy();
-            tipPoint.TranslateBy(TransientGeometryUtilities.CreateVector(vector));
+            tipPoint.TranslateBy(TransientGeometryUtilities.CreateVector(tipVector));
 
             // The cone's base radius is four times the shaft radius, and its near-zero top radius
             // forms the point.
@@ -159,9 +158,7 @@ namespace Autodesk.ETO.AssemblyConnectors.ConnectorClientFeature
                 coneRadius,
                 0.0001);
 
-            Point nozzleBasePoint = originPoint;
-
-            SurfaceBody nozzle = tbrep.CreateSolidCylinderCone(nozzleBasePoint,
+            SurfaceBody shaft = tbrep.CreateSolidCylinderCone(originPoint,
                 coneBasePoint,
                 axisRadius,
                 axisRadius,
@@ -169,7 +166,7 @@ namespace Autodesk.ETO.AssemblyConnectors.ConnectorClientFeature
 
             // The shaft is joined to the cone; the result of the boolean is kept in cone, so cone is
             // the body that gets displayed.
-            tbrep.DoBoolean(cone, nozzle, BooleanTypeEnum.kBooleanTypeUnion);
+            tbrep.DoBoolean(cone, shaft, BooleanTypeEnum.kBooleanTypeUnion);
 
             SurfaceGraphics surfaceGraphics = node.AddSurfaceGraphics(cone);
 

@@ -40,9 +40,9 @@ namespace Autodesk.ETO.AssemblyConnectors.ConnectorClientFeature
             var i = 0;
             // Any existing references are cleared first, so a rewrite never leaves stale values.
             var attributeSet = CreateAttributeSet();
-            foreach (var keyPair in connectorFeaturesInComponents)
+            foreach (var featureInComponent in connectorFeaturesInComponents)
             {
-                var proxy = ProxyUtils.CreateGeometryProxy<ClientFeatureProxy>(keyPair.ComponentOccurrence, keyPair.ConnectorFeature);
+                var proxy = ProxyUtils.CreateGeometryProxy<ClientFeatureProxy>(featureInComponent.ComponentOccurrence, featureInComponent.ConnectorFeature);
 
                 var connectorFeatureReference = JsonConvert.SerializeObject(new PersistentIdentifier(proxy, false));
                 attributeSet.Add(attributeNames[i], ValueTypeEnum.kStringType, connectorFeatureReference);
