@@ -278,8 +278,7 @@ namespace Autodesk.ETO.AssemblyConnectors.ConnectorStorage
             {
                 NullValueHandling = NullValueHandling.Ignore
             };
-            var serializedData = JsonConvert.SerializeObject(connector, settings);
-            return serializedData;
+            return JsonConvert.SerializeObject(connector, settings);
         }
 
         /// <summary>
@@ -308,9 +307,8 @@ namespace Autodesk.ETO.AssemblyConnectors.ConnectorStorage
             }
 
             var newSetIndex = 0;
-            foreach (var anySet in attributeSets)
+            foreach (AttributeSet set in attributeSets)
             {
-                var set = (AttributeSet)anySet;
                 var name = set.Name;
                 int index;
                 // The +1 skips the underscore separator. A name that is only the base plus an

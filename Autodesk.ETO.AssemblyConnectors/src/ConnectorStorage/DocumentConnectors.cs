@@ -58,7 +58,7 @@ namespace Autodesk.ETO.AssemblyConnectors.ConnectorStorage
                     return new List<ConnectorOnEntity>();
                 }
 
-                var accessibleClientFeatures = new List<ConnectorOnEntity>(allClientFeatures.Count);
+                var accessibleConnectors = new List<ConnectorOnEntity>(allClientFeatures.Count);
                 foreach (ClientFeature clientFeature in allClientFeatures)
                 {
                     // skip suppressed features and features that are not connectors
@@ -67,17 +67,17 @@ namespace Autodesk.ETO.AssemblyConnectors.ConnectorStorage
                         continue;
                     }
 
-                    var connector = new ConnectorOnEntity(clientFeature, document);
+                    var connectorOnEntity = new ConnectorOnEntity(clientFeature, document);
 
                     // Features whose referenced entities cannot be accessed are left out, so
                     // counts here can be lower than the number of connector features.
-                    if (ReferencedEntityVerifier.CanAccessReferencedEntities(connector, document))
+                    if (ReferencedEntityVerifier.CanAccessReferencedEntities(connectorOnEntity, document))
                     {
-                        accessibleClientFeatures.Add(connector);
+                        accessibleConnectors.Add(connectorOnEntity);
                     }
                 }
 
-                return accessibleClientFeatures;
+                return accessibleConnectors;
             }
         }
 
