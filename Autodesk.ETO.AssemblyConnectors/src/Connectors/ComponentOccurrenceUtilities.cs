@@ -51,11 +51,10 @@ namespace Autodesk.ETO.AssemblyConnectors.Connectors
             // Get the name of the thing we're trying to find
             string nameToFind = compOcc.Name;
             // Perform name-matching in a case-sensitive fashion
-            var match = comps
+            // The match will be null if the intended occurrence isn't listed.
+            return comps
                 .Cast<ComponentOccurrence>()
                 .FirstOrDefault(occ => occ.Name.Equals(nameToFind, StringComparison.Ordinal));
-            // The match will be null if the intended occurrence isn't listed.
-            return match;
         }
     }
 }

@@ -99,11 +99,11 @@ namespace Autodesk.ETO.AssemblyConnectors.Connectors
                         // Read dynamically because face and edge proxies share
                         // ContainingOccurrence without a common typed interface.
                         ComponentOccurrence containingOccurrence = ((dynamic)intentGeometry).ContainingOccurrence;
-                        var m = containingOccurrence.Transformation;
+                        var transformation = containingOccurrence.Transformation;
                         // The transformation takes the occurrence into the assembly, so its inverse
                         // brings the assembly point back.
-                        m.Invert();
-                        pointInAssembly.TransformBy( m );
+                        transformation.Invert();
+                        pointInAssembly.TransformBy( transformation );
                     }
                     connectionPoint.Origin = TransientGeometryUtilities.GetCoordinates( pointInAssembly );
 

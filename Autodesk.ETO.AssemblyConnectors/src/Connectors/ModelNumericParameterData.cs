@@ -57,13 +57,13 @@ namespace Autodesk.ETO.AssemblyConnectors.Connectors
                 {
                     UnitsOfMeasure uom = doc.UnitsOfMeasure;
                     // get the value of the expression
-                    double expressionInTerms = (double)uom.GetValueFromExpression( param.Expression, Units );
+                    double expressionValue = (double)uom.GetValueFromExpression( param.Expression, Units );
                     // get the database units of the expression
-                    string expressionInBaseUnits = uom.GetDatabaseUnitsFromExpression( param.Expression, Units );
+                    string databaseUnits = uom.GetDatabaseUnitsFromExpression( param.Expression, Units );
                     // convert from base units to destination units
-                    expressionInTerms = uom.ConvertUnits( expressionInTerms, expressionInBaseUnits, Units );
+                    expressionValue = uom.ConvertUnits( expressionValue, databaseUnits, Units );
                     // write out the expression
-                    Expression = String.Format( "{0} {1}", expressionInTerms, Units );
+                    Expression = String.Format( "{0} {1}", expressionValue, Units );
                 }
             }
             else
@@ -92,20 +92,20 @@ namespace Autodesk.ETO.AssemblyConnectors.Connectors
                 string[] parts = Expression.Split();
                 if ( parts.Length == 2 )
                 {
-                    string thePart = parts[0];
-                    for ( int i = 0; i < thePart.Length; i++ )
+                    string part = parts[0];
+                    for ( int i = 0; i < part.Length; i++ )
                     {
-                        var chr = thePart[ i ];
+                        var chr = part[ i ];
                         // Only zeros and dots are allowed, so "." alone or "-0" are handled by
                         // this character rule, not by numeric parsing.
                         if ( chr != '0' && chr != '.' )
                             return false;
                     }
-                    thePart = parts[ 1 ];
-                    for ( int i = 0; i < thePart.Length; i++ )
+                    part = parts[ 1 ];
+                    for ( int i = 0; i < part.Length; i++ )
                     {
                         // The unit must be letters only; "mm2" or "deg/s" are not treated as zero.
-                        if ( !Char.IsLetter( thePart[ i ] ) )
+                        if ( !Char.IsLetter( part[ i ] ) )
                             return false;
                     }
                     return true;
@@ -117,17 +117,17 @@ namespace Autodesk.ETO.AssemblyConnectors.Connectors
         /// <summary>
         /// Retrieves the data for a parameter.
         /// </summary>
-        /// <param name="obj">A reference to the object to use for the parameter data.</param>
+        /// <param name="parameterObject">A reference to the object to use for the parameter data.</param>
         /// <param name="useZero">True to also return data for a parameter whose value is zero.</param>
         /// <returns>The parameter data, or null if the object is not a parameter or its value is zero and
         /// <paramref name="useZero"/> is false.</returns>
-        public static ModelNumericParameterData GetData( object obj, bool useZero = false )
+        public static ModelNumericParameterData GetData( object parameterObject, bool useZero = false )
         {
-            var aParam = obj as Parameter;
+            var parameter = parameterObject as Parameter;
             // 1e-30 works as an "is zero" cutoff on the internal value; non-parameters always give
             // null.
-            if ( aParam != null && ( useZero || Math.Abs( aParam._Value ) > 1e-30 ) )
-                return new ModelNumericParameterData( aParam );
+            if ( parameter != null && ( useZero || Math.Abs( parameter._Value ) > 1e-30 ) )
+                return new ModelNumericParameterData( parameter );
             return null;
         }
     }

@@ -77,12 +77,12 @@ namespace Autodesk.ETO.AssemblyConnectors.Connectors
         /// </summary>
         static object DemoteProxy(object topLevelProxy)
         {
-            dynamic topLevelNative = topLevelProxy;
+            dynamic dynamicTopLevelProxy = topLevelProxy;
 
-            var occurrencePath = ((ComponentOccurrence)topLevelNative.ContainingOccurrence).OccurrencePath;
+            var occurrencePath = ((ComponentOccurrence)dynamicTopLevelProxy.ContainingOccurrence).OccurrencePath;
             if (occurrencePath.Count == 1)
             {
-                return topLevelNative.NativeObject;
+                return dynamicTopLevelProxy.NativeObject;
             }
             var component = occurrencePath[1];
 
@@ -115,7 +115,7 @@ namespace Autodesk.ETO.AssemblyConnectors.Connectors
             {
                 dynamic faceOrEdgeProxy = entity;
 
-                var occurrence = (ComponentOccurrence)topLevelOccurrence;
+                var occurrence = topLevelOccurrence;
                 if (occurrence == null)
                 {
                     return null;
