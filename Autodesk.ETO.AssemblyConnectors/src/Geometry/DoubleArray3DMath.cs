@@ -227,7 +227,7 @@ namespace Autodesk.ETO.AssemblyConnectors.Geometry
         }
 
         /// <summary>
-        /// Returns an arbitrary orthogonal (i.e.,\90 degrees from) vector to the given vector.
+        /// Returns an arbitrary orthogonal (i.e., 90 degrees from) vector to the given vector.
         /// </summary>
         /// <param name="v">Input vector.</param>
         /// <returns>Arbitrary orthogonal vector.</returns>

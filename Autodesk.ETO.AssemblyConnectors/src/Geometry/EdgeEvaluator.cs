@@ -136,10 +136,10 @@ namespace Autodesk.ETO.AssemblyConnectors.Geometry
             }
             else if (edge.GeometryType == CurveTypeEnum.kEllipticalArcCurve)
             {
-                EllipticalArc eArc = (edge.Geometry as EllipticalArc);
+                EllipticalArc ellipticalArc = (edge.Geometry as EllipticalArc);
                 // An elliptical arc has its normal taken as major × minor instead of a stored
                 // Normal.
-                direction = eArc.MajorAxis.CrossProduct(eArc.MinorAxis);
+                direction = ellipticalArc.MajorAxis.CrossProduct(ellipticalArc.MinorAxis);
             }
 
             double[] result = null;

@@ -68,11 +68,11 @@ namespace Autodesk.ETO.AssemblyConnectors.Geometry
                 TransientGeometryUtilities.CreatePoint(referenceConnectionPoint.Origin), TransientGeometryUtilities.CreateVector(zAxis));
 
             // Find the point where the line intersects the plane on face 1.
-            Point originPoint = facePlanes[0].IntersectWithLine(lineAtConstraint);
+            Point intersectionPoint = facePlanes[0].IntersectWithLine(lineAtConstraint);
             // The origin is halfway between the reference point and its projection onto face 1
             // along zAxis.
             double[] pointCoords = DoubleArray3DMath.MidPoint(
-                referenceConnectionPoint.Origin,TransientGeometryUtilities.GetCoordinates(originPoint));
+                referenceConnectionPoint.Origin,TransientGeometryUtilities.GetCoordinates(intersectionPoint));
 
             double[] xAxis = null;
 

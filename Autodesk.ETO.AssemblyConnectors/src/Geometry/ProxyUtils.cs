@@ -13,21 +13,21 @@ namespace Autodesk.ETO.AssemblyConnectors.Geometry
         /// If componentOccurrence is null, returns the original object.
         /// </summary>
         /// <param name="componentOccurrence">Occurrence that will contain the proxy.</param>
-        /// <param name="obj">Obj to proxy.</param>
+        /// <param name="entity">Entity to proxy.</param>
         /// <returns>Proxy object.</returns>
-        public static object CreateGeometryProxy(ComponentOccurrence componentOccurrence, object obj)
+        public static object CreateGeometryProxy(ComponentOccurrence componentOccurrence, object entity)
         {
             if (componentOccurrence == null)
             {
                 // With no occurrence, the object is returned as it is, still in its own document's
                 // context.
-                return obj;
+                return entity;
             }
 
             object result;
             // The proxy places the object in the occurrence's context, so that geometry and
             // identity are read relative to the assembly.
-            componentOccurrence.CreateGeometryProxy(obj, out result);
+            componentOccurrence.CreateGeometryProxy(entity, out result);
             return result;
         }
 
@@ -37,19 +37,19 @@ namespace Autodesk.ETO.AssemblyConnectors.Geometry
         /// </summary>
         /// <typeparam name="T">The return type</typeparam>
         /// <param name="componentOccurrence">Occurrence that will contain the proxy.</param>
-        /// <param name="obj">Obj to proxy.</param>
+        /// <param name="entity">Entity to proxy.</param>
         /// <returns>ProxiedEntity.</returns>
-        public static T CreateGeometryProxy<T>(ComponentOccurrence componentOccurrence, object obj) where T : class
+        public static T CreateGeometryProxy<T>(ComponentOccurrence componentOccurrence, object entity) where T : class
         {
             if (componentOccurrence == null)
             {
                 // The as cast returns null for a wrong type instead of throwing, both here and
                 // after creating the proxy.
-                return obj as T;
+                return entity as T;
             }
 
             object result;
-            componentOccurrence.CreateGeometryProxy(obj, out result);
+            componentOccurrence.CreateGeometryProxy(entity, out result);
             return result as T;
         }
 
