@@ -309,8 +309,8 @@ namespace Autodesk.ETO.AssemblyConnectors.JointCreation
             // on null geometry.
             if (secondaryTrace != null && secondaryTrace.Entity is Edge)
             {
-                var edgeOrWorkAxis = secondaryTrace.CreateGeometryProxy<Edge>();
-                var initialOrigin = this.CreateGeometryIntent(edgeOrWorkAxis, originDefinition.PointSnap.PointIntent);
+                var edgeProxy = secondaryTrace.CreateGeometryProxy<Edge>();
+                var initialOrigin = this.CreateGeometryIntent(edgeProxy, originDefinition.PointSnap.PointIntent);
 
                 // Creation already might be failed because ASnap may fail when it is not planar or cylindrical face.
                 if (initialOrigin != null)
@@ -324,8 +324,8 @@ namespace Autodesk.ETO.AssemblyConnectors.JointCreation
             // face and this test is false.
             if (entityTrace.Entity is Edge)
             {
-                var entity =  entityTrace.CreateGeometryProxy<Edge>();
-                return this.CreateGeometryIntent(entity, originDefinition.PointSnap.PointIntent);
+                var edgeProxy = entityTrace.CreateGeometryProxy<Edge>();
+                return this.CreateGeometryIntent(edgeProxy, originDefinition.PointSnap.PointIntent);
             }
 
             return null;
@@ -341,31 +341,31 @@ namespace Autodesk.ETO.AssemblyConnectors.JointCreation
             var originOffset = halfJoint.OriginOffsetDefinition;
             if (originOffset != null)
             {
-                var entities = new object[] { 0.0, 0.0 };
+                var offsets = new object[] { 0.0, 0.0 };
                 for (int index = 0; index < 2; index++)
                 {
                     var singleAxisOffset = originOffset.Offsets[index];
                     if (singleAxisOffset != null)
                     {
-                        var entityToken = singleAxisOffset.ReferencedGeometry;
-                        if(entityToken != null)
+                        var referencedGeometry = singleAxisOffset.ReferencedGeometry;
+                        if(referencedGeometry != null)
                         {
-                            var entity = entityToken.GetEntity(occurrenceOrDoc);
+                            var entity = referencedGeometry.GetEntity(occurrenceOrDoc);
                             if (entity != null)
                             {
-                                entities[index] = entity.CreateGeometryProxy();
+                                offsets[index] = entity.CreateGeometryProxy();
                             }
                         }
                         
                         var offsetParameterData = singleAxisOffset.OffsetParameterData;
                         if (offsetParameterData != null)
                         {
-                            entities[index] = offsetParameterData.Expression;
+                            offsets[index] = offsetParameterData.Expression;
                         }
                     }
                 }
 
-                return entities;
+                return offsets;
             }
 
             return null;

@@ -47,12 +47,11 @@ namespace Autodesk.ETO.AssemblyConnectors.JointCreation
             // so no joint is created for an empty connector.
             Connector[] connectors = new Connector[] { ReadConnector(connectorA), ReadConnector(connectorB) };
 
-            // Implementation-specific reference key.
-            // This is required by AssemblyJointFactory.CreateJoint. Reserved for future use.
-            int referenceKey = 0;
+            // The connector at index 0 is the one that belongs to occurrence one of the joint.
+            int indexOne = 0;
             // The captured joint keeps the connectors in the same order as the occurrences array
             // below: index 0 belongs to occurrence A and index 1 to occurrence B.
-            CapturedJoint capturedJoint = new CapturedJoint(connectors, referenceKey);
+            CapturedJoint capturedJoint = new CapturedJoint(connectors, indexOne);
 
             // The created joint will reference these occurrences.
             ComponentOccurrence[] occurrences =
@@ -101,22 +100,22 @@ namespace Autodesk.ETO.AssemblyConnectors.JointCreation
         {
             // Path entries up to and including the one whose definition is this assembly are
             // skipped; only the entries after it are resolved.
-            bool containFirstLevelPart = false;
-            // n counts the resolved entries, so the first one is searched among the assembly's
-            // top-level occurrences and each later one among the sub-occurrences of the previous
-            // match.
-            int n = 0;
+            bool reachedThisAssembly = false;
+            // resolvedCount counts the resolved entries, so the first one is searched among the
+            // assembly's top-level occurrences and each later one among the sub-occurrences of the
+            // previous match.
+            int resolvedCount = 0;
             ComponentOccurrence currentOccurrence = null;
-            foreach (ComponentOccurrence part in occurrence.OccurrencePath)
+            foreach (ComponentOccurrence pathOccurrence in occurrence.OccurrencePath)
             {
-                if (!containFirstLevelPart)
+                if (!reachedThisAssembly)
                 {
                     try
                     {
                         // The entry whose definition matches this assembly is skipped by the
                         // continue below, so the search starts one level deeper.
-                        containFirstLevelPart =
-                            part.Definition as AssemblyComponentDefinition == assemblyCompDef;
+                        reachedThisAssembly =
+                            pathOccurrence.Definition as AssemblyComponentDefinition == assemblyCompDef;
 
                         continue;
                     }
@@ -129,26 +128,26 @@ namespace Autodesk.ETO.AssemblyConnectors.JointCreation
                     }
                 }
 
-                if (n == 0)
+                if (resolvedCount == 0)
                 {
                     currentOccurrence = ComponentOccurrenceUtilities.FindOccurrence(
-                        part, assemblyCompDef.Occurrences);
+                        pathOccurrence, assemblyCompDef.Occurrences);
 
                 }
                 else
                 {
                     currentOccurrence = ComponentOccurrenceUtilities.FindOccurrence(
-                        part, currentOccurrence.SubOccurrences);
+                        pathOccurrence, currentOccurrence.SubOccurrences);
                 }
 
-                n++;
+                resolvedCount++;
 
                 // If any level cannot be matched, the whole path is treated as broken, rather than
                 // returning a partial result.
                 if (currentOccurrence == null)
                 {
                     throw new ArgumentException(string.Format(
-                        Resources.CannotFindComponentInPath, occurrence.Name, part.Name));
+                        Resources.CannotFindComponentInPath, occurrence.Name, pathOccurrence.Name));
                 }
             }
 
