@@ -9,7 +9,7 @@ namespace Autodesk.C360InventorAddin.ConnectorClientFeature
     {
         private readonly Document document;
         private readonly BrowserPanesEvents browserPanesEvents;
-        private readonly DocumentEvents documentsEvents;
+        private readonly DocumentEvents documentEvents;
         private readonly BrowserPanesEventsHandlerManager manager;
 
         /// <summary>
@@ -22,8 +22,8 @@ namespace Autodesk.C360InventorAddin.ConnectorClientFeature
             this.manager = manager;
             browserPanesEvents = document.BrowserPanes.BrowserPanesEvents;
             browserPanesEvents.OnBrowserNodeLabelEdit += OnBrowserNodeLabelEdit;
-            documentsEvents = document.DocumentEvents;
-            documentsEvents.OnClose += OnClose;
+            documentEvents = document.DocumentEvents;
+            documentEvents.OnClose += OnClose;
         }
 
         private void OnClose(EventTimingEnum beforeOrAfter, NameValueMap context, out HandlingCodeEnum handlingCode)
@@ -32,7 +32,7 @@ namespace Autodesk.C360InventorAddin.ConnectorClientFeature
             if (beforeOrAfter == EventTimingEnum.kBefore)
             {
                 browserPanesEvents.OnBrowserNodeLabelEdit -= OnBrowserNodeLabelEdit;
-                documentsEvents.OnClose -= OnClose;
+                documentEvents.OnClose -= OnClose;
                 manager.RemoveHandler(document);
             }
         }
@@ -43,10 +43,10 @@ namespace Autodesk.C360InventorAddin.ConnectorClientFeature
             // Only the after-edit event is acted on, so the node already shows the new label.
             if (beforeOrAfter == EventTimingEnum.kAfter)
             {
-                var nbnd = browserNodeDefinition as NativeBrowserNodeDefinition;
-                if (nbnd != null)
+                var nativeNodeDefinition = browserNodeDefinition as NativeBrowserNodeDefinition;
+                if (nativeNodeDefinition != null)
                 {
-                    var clientFeature = nbnd.NativeObject as ClientFeature;
+                    var clientFeature = nativeNodeDefinition.NativeObject as ClientFeature;
                     // Nodes that are not this add-in's client features are ignored.
                     if (ClientFeatureUtilities.IsOurFeature(clientFeature))
                     {

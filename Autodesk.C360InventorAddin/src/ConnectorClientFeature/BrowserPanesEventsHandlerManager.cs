@@ -15,8 +15,7 @@ namespace Autodesk.C360InventorAddin.ConnectorClientFeature
             // second handler.
             if (document != null && !eventsHandlers.ContainsKey(document))
             {
-                var bpeh = new BrowserPanesEventsHandler(document, this);
-                eventsHandlers[document] = bpeh;
+                eventsHandlers[document] = new BrowserPanesEventsHandler(document, this);
             }
         }
 

@@ -71,17 +71,17 @@ namespace Autodesk.C360InventorAddin.ConnectorClientFeature
             {
                 // The whole assignment is one transaction, so it forms a single undo step; on
                 // failure it is aborted and the exception rethrown, leaving the model unchanged.
-                Transaction firstTransaction = application.TransactionManager.StartTransaction(document as _Document, resources.EditConnector);
+                Transaction transaction = application.TransactionManager.StartTransaction(document as _Document, resources.EditConnector);
                 try
                 {
                     viewModel.AssignToConnectorFeature(feature, connector);
                 }
                 catch (System.Exception)
                 {
-                    firstTransaction.Abort();
+                    transaction.Abort();
                     throw;
                 }
-                firstTransaction.End();
+                transaction.End();
             }
         }
     }

@@ -17,7 +17,7 @@ namespace Autodesk.C360InventorAddin.ConnectorClientFeature
 
             // The node's parent's parent is taken to be a client graphics collection; a node from
             // any other graphics source makes the cast null, and has no feature.
-            var graphicsCollection = (node.Parent.Parent as ClientGraphicsCollection);
+            var graphicsCollection = node.Parent.Parent as ClientGraphicsCollection;
             if (graphicsCollection == null)
             {
                 return null;

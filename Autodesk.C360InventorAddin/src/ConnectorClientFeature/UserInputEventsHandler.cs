@@ -51,7 +51,7 @@ namespace Autodesk.C360InventorAddin.ConnectorClientFeature
             {
                 // Makes sure the document hosting the feature has a browser pane handler before
                 // the highlight starts.
-                browserPanesEventsManager.EnsureHandlerExists((clientFeature.Parent).Document as Document);
+                browserPanesEventsManager.EnsureHandlerExists(clientFeature.Parent.Document as Document);
                 new DependencyHighlighter(clientFeature, application).ChangeHighlight(highlight: true);
             }
         }
