@@ -22,14 +22,14 @@ namespace Autodesk.C360InventorAddin.Dialogs
         /// </summary>
         private void OkButton_OnClick(object sender, RoutedEventArgs e)
         {
-            // Index 0 and 1 map to ConnectorEditorControl1 and 2; the message shows i + 1, e.g.
-            // component 2 for the second.
+            // Index 0 and 1 map to FirstConnectorEditorControl and SecondConnectorEditorControl; the
+            // message shows i + 1, e.g. component 2 for the second.
             for (int i = 0; i < 2; i++)
             {
-                var connectorLooksInvalid = i == 0 ? ConnectorEditorControl1 : ConnectorEditorControl2;
+                var connectorEditorControl = i == 0 ? FirstConnectorEditorControl : SecondConnectorEditorControl;
                 if ((i == 0 && viewModel.WriteToFirstComponent) || (i == 1 && viewModel.WriteToSecondComponent))
                 {
-                    if (!connectorLooksInvalid.ConnectorNameIsValid)
+                    if (!connectorEditorControl.ConnectorNameIsValid)
                     {
                         MessageBox.Show(
                             string.Format(resources.ValidConnectorNameRequiredForComponent, i + 1),
