@@ -136,10 +136,10 @@ namespace Autodesk.C360InventorAddin.Dialogs
 
 		#region Private Methods
 
-		protected void NotifyPropertyChanged(String strPropertyName)
+		protected void NotifyPropertyChanged(String propertyName)
 		{
 			if (PropertyChanged != null)
-				PropertyChanged(this, new PropertyChangedEventArgs(strPropertyName));
+				PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 		}
 
 		#endregion

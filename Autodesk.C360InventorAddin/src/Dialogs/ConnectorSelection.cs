@@ -23,9 +23,9 @@ namespace Autodesk.C360InventorAddin.Dialogs
                 WindowTitle = windowTitle,
                 Prompt = resources.SelectAConnector
             };
-            foreach (ClientFeature cf in Autodesk.ETO.AssemblyConnectors.ConnectorClientFeature.ClientFeatureUtilities.GetOurClientFeatures(document))
+            foreach (ClientFeature clientFeature in Autodesk.ETO.AssemblyConnectors.ConnectorClientFeature.ClientFeatureUtilities.GetOurClientFeatures(document))
             {
-                viewModel.Entities.Add(new EntityForSelection() { Entity = cf });
+                viewModel.Entities.Add(new EntityForSelection() { Entity = clientFeature });
             }
             // With nothing to pick, no dialog is shown; components are scanned only to add a hint
             // to the message, stopping at the first one with connectors.
@@ -36,8 +36,8 @@ namespace Autodesk.C360InventorAddin.Dialogs
                 {
                     foreach (Document componentDoc in assemblyDocument.ReferencedDocuments)
                     {
-                        var cfs = Autodesk.ETO.AssemblyConnectors.ConnectorClientFeature.ClientFeatureUtilities.GetOurClientFeatures(componentDoc);
-                        if (cfs.Any())
+                        var componentClientFeatures = Autodesk.ETO.AssemblyConnectors.ConnectorClientFeature.ClientFeatureUtilities.GetOurClientFeatures(componentDoc);
+                        if (componentClientFeatures.Any())
                         {
                             foundChildConnectors = true;
                             break;

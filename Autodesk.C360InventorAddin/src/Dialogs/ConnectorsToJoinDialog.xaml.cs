@@ -31,7 +31,7 @@ namespace Autodesk.C360InventorAddin.Dialogs
             if (row.Item is ConnectorInComponent connectorInComponent && connectorInComponent.Selectable)
             {
                 viewModel.Application.ActiveDocument.SelectSet.Select(connectorInComponent.ConnectorClientFeatureProxy);
-                new ConnectorClientFeature.DependencyHighlighter(connectorInComponent.ConnectorClientFeatureProxy as Inventor.ClientFeature, viewModel.Application).ChangeHighlight(true);
+                new ConnectorClientFeature.DependencyHighlighter(connectorInComponent.ConnectorClientFeatureProxy, viewModel.Application).ChangeHighlight(true);
             }
         }
 

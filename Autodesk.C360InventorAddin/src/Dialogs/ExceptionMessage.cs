@@ -10,8 +10,7 @@ namespace Autodesk.C360InventorAddin.Dialogs
         /// </summary>
         internal static void ShowExceptionMessage(Exception ex, string message = "")
         {
-            var eMsg = ex.Message;
-            MessageBox.Show(message + System.Environment.NewLine + eMsg, resources.ProductName, MessageBoxButton.OK, MessageBoxImage.Error);
+            MessageBox.Show(message + System.Environment.NewLine + ex.Message, resources.ProductName, MessageBoxButton.OK, MessageBoxImage.Error);
         }
     }
 }

@@ -23,10 +23,10 @@ namespace Autodesk.C360InventorAddin.Dialogs
             // The joint collection comes from the assembly's component definition, so only joints
             // at this assembly level are listed.
             var joints = assemblyDocument.ComponentDefinition.Joints;
-            var list = new List<EntityForSelection>(joints.Count);
-            var vm = new EntitySelectionViewModel
+            var entities = new List<EntityForSelection>(joints.Count);
+            var viewModel = new EntitySelectionViewModel
             {
-                Entities = list,
+                Entities = entities,
                 WindowTitle = windowTitle,
                 Prompt = resources.SelectAJoint
             };
@@ -35,26 +35,26 @@ namespace Autodesk.C360InventorAddin.Dialogs
             {
                 if (AssemblyJointUtilities.CanBeUsedForCapture(joint))
                 {
-                    vm.Entities.Add(new EntityForSelection { Entity = joint });
+                    viewModel.Entities.Add(new EntityForSelection { Entity = joint });
                 }
             }
 
             // No compatible joint means there is nothing to select, so the dialog is never shown
             // and the caller gets null.
-            if (vm.Entities.Count == 0)
+            if (viewModel.Entities.Count == 0)
             {
                 MessageBox.Show(resources.NoJointsInThisAssembly, resources.ProductName);
                 return null;
             }
 
-            var entitySelectionDialog = new EntitySelectionDialog(vm);
+            var entitySelectionDialog = new EntitySelectionDialog(viewModel);
             // ShowDialog returns a nullable bool, so cancel, close and a confirm without a
             // selection all end in null.
-            if (entitySelectionDialog.ShowDialog() == true && vm.SelectedEntity != null)
+            if (entitySelectionDialog.ShowDialog() == true && viewModel.SelectedEntity != null)
             {
                 // The result always holds exactly one joint, even though the return type is a
                 // collection.
-                return new List<AssemblyJoint> { vm.SelectedEntity.Entity as AssemblyJoint };
+                return new List<AssemblyJoint> { viewModel.SelectedEntity.Entity as AssemblyJoint };
             }
             return null;
         }
