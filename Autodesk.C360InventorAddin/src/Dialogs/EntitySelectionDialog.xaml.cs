@@ -14,7 +14,6 @@ namespace Autodesk.C360InventorAddin.Dialogs
             InitializeComponent();
             this.viewModel = viewModel;
             DataContext = viewModel;
-            InitializeComponent();
             InventorWindow.MakeInventorTheOwner(this);
 
             // Preselects the first entity so OK returns a choice without opening the list.
