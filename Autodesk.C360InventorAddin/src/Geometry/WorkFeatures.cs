@@ -23,37 +23,31 @@ namespace Autodesk.C360InventorAddin.Geometry
 
         internal static void CreateWorkpoint(AssemblyDocument assemblyDocument, string name, Point point)
         {
-            {
-                var workPoint = assemblyDocument.ComponentDefinition.WorkPoints.AddFixed(point, false);
-                SetName(workPoint, name);
-            }
+            var workPoint = assemblyDocument.ComponentDefinition.WorkPoints.AddFixed(point, false);
+            SetName(workPoint, name);
         }
 
         internal static void CreateWorkpoint(PartDocument partDocument, string name, Point point)
         {
-            {
-                var workPoint = partDocument.ComponentDefinition.WorkPoints.AddFixed(point, false);
-                SetName(workPoint, name);
-            }
+            var workPoint = partDocument.ComponentDefinition.WorkPoints.AddFixed(point, false);
+            SetName(workPoint, name);
         }
 
         /// <summary>
         /// The point is passed unchanged to the occurrence's definition document, so it must
         /// already be in that document's coordinates.
         /// </summary>
-        internal static void CreateWorkpoint(ComponentOccurrence occ, string name, Point point)
+        internal static void CreateWorkpoint(ComponentOccurrence occurrence, string name, Point point)
         {
+            if (occurrence.Definition.Document is Document document)
             {
-                if (occ.Definition.Document is Document document)
+                if (document is PartDocument partDocument)
                 {
-                    if (document is PartDocument partDocument)
-                    {
-                        CreateWorkpoint(partDocument, name, point);
-                    }
-                    else if (document is AssemblyDocument assemblyDocument)
-                    {
-                        CreateWorkpoint(assemblyDocument, name, point);
-                    }
+                    CreateWorkpoint(partDocument, name, point);
+                }
+                else if (document is AssemblyDocument assemblyDocument)
+                {
+                    CreateWorkpoint(assemblyDocument, name, point);
                 }
             }
         }
@@ -77,12 +71,12 @@ namespace Autodesk.C360InventorAddin.Geometry
         /// <summary>
         /// Sets the Name.
         /// </summary>
-        /// <param name="wp">The work point.</param>
+        /// <param name="workFeature">The work point or work axis.</param>
         /// <param name="name">The name.</param>
         /// <remarks>
         /// Duplicate names are not permitted.
         /// </remarks>
-        internal static void SetName(dynamic wp, string name)
+        internal static void SetName(dynamic workFeature, string name)
         {
             // A null, empty or whitespace name leaves the feature's existing name in place.
             if (string.IsNullOrWhiteSpace(name))
@@ -91,7 +85,7 @@ namespace Autodesk.C360InventorAddin.Geometry
             }
 
             bool nameIsDuplicate;
-            var naming = name;
+            var candidateName = name;
             int index = 0;
             do
             {
@@ -99,7 +93,7 @@ namespace Autodesk.C360InventorAddin.Geometry
                 try
                 {
                     // Any exception from this assignment is treated as a name clash.
-                    wp.Name = naming;
+                    workFeature.Name = candidateName;
                 }
                 catch
                 {
@@ -111,7 +105,7 @@ namespace Autodesk.C360InventorAddin.Geometry
                     index++;
                     // The suffix is always added to the original name, so "Pin" is tried as
                     // "Pin_1", then "Pin_2", never "Pin_1_2".
-                    naming = string.Format("{0}_{1}", name, index);
+                    candidateName = string.Format("{0}_{1}", name, index);
                 }
             }
             // A name refused for another reason is refused with every suffix too, so the tries
