@@ -375,8 +375,7 @@ namespace Autodesk.C360InventorAddin.Commands
             // "J1_1:Asm", and "J1" becomes "J1_1".
             var nameParts = connectorName.Split(':');
             nameParts[0] += "_1";
-            connectorName = string.Join(":", nameParts);
-            return connectorName;
+            return string.Join(":", nameParts);
         }
 
         private static void ShowWarningMessage(string message)

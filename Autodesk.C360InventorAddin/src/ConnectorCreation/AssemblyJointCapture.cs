@@ -79,14 +79,13 @@ namespace Autodesk.C360InventorAddin.ConnectorCreation
             {
                 Name = joint.Name
             };
-            var newJoint = capturedJoint;
-            CaptureJointDefinition(joint, newJoint);
+            CaptureJointDefinition(joint, capturedJoint);
             // Rigid joints never keep Locked or Protected, whatever the joint's own flags say.
-            bool isRigidJoint = newJoint.JointType == AssemblyJointTypeEnum.kRigidJointType;
-            newJoint.Locked = !isRigidJoint && joint.Locked;
-            newJoint.Protected = !isRigidJoint && joint.Protected;
+            bool isRigidJoint = capturedJoint.JointType == AssemblyJointTypeEnum.kRigidJointType;
+            capturedJoint.Locked = !isRigidJoint && joint.Locked;
+            capturedJoint.Protected = !isRigidJoint && joint.Protected;
 
-            return newJoint;
+            return capturedJoint;
         }
 
         /// <summary>
