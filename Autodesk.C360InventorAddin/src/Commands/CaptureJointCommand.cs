@@ -386,9 +386,9 @@ namespace Autodesk.C360InventorAddin.Commands
         /// <summary>
         /// Gets a value indicating whether the component occurrence has been associatively imported.
         /// </summary>
-        /// <param name="compOcc">Component occurrence.</param>
+        /// <param name="componentOccurrence">Component occurrence.</param>
         /// <returns><c>true</c> if the component occurrence has been associatively imported, <c>false</c> otherwise.</returns>
-        private static bool IsAssociativelyImported(ComponentOccurrence compOcc)
+        private static bool IsAssociativelyImported(ComponentOccurrence componentOccurrence)
         {
             // Versions below major 20 always report false, so the newer IsAssociativelyImported
             // member is never queried there.
@@ -397,7 +397,7 @@ namespace Autodesk.C360InventorAddin.Commands
                 return false;
             }
 
-            return compOcc.IsAssociativelyImported;
+            return componentOccurrence.IsAssociativelyImported;
         }
     }
 }

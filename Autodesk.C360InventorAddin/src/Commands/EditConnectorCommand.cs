@@ -48,14 +48,14 @@ namespace Autodesk.C360InventorAddin.Commands
         {
             // The selection is read from the active document so a connector picked in the assembly
             // is found.
-            Document assemblyDocument = InventorApplication.ActiveDocument as Document;
+            Document document = InventorApplication.ActiveDocument as Document;
 
-            if (assemblyDocument != null)
+            if (document != null)
             {
                 ClientFeature clientFeature = null;
-                if (assemblyDocument.SelectSet.Count == 1)
+                if (document.SelectSet.Count == 1)
                 {
-                    object selectedEntity = assemblyDocument.SelectSet[1];
+                    object selectedEntity = document.SelectSet[1];
                     // A selection that is a client feature is used as is; otherwise it is resolved
                     // through its graphics node.
                     clientFeature = (selectedEntity as ClientFeature) ?? ClientFeatureFromGraphics.GetClientFeature(selectedEntity as GraphicsNode);
@@ -65,13 +65,13 @@ namespace Autodesk.C360InventorAddin.Commands
                 // document being edited.
                 if (clientFeature == null)
                 {
-                    assemblyDocument = InventorApplication.ActiveEditDocument as Document;
-                    clientFeature = ConnectorSelection.SelectConnector(assemblyDocument, resources.EditConnector);
+                    document = InventorApplication.ActiveEditDocument as Document;
+                    clientFeature = ConnectorSelection.SelectConnector(document, resources.EditConnector);
                 }
 
                 if (clientFeature != null)
                 {
-                    new Autodesk.C360InventorAddin.ConnectorClientFeature.ClientFeatureEditor(clientFeature, Application).Edit();
+                    new ClientFeatureEditor(clientFeature, Application).Edit();
                 }
             }
         }
