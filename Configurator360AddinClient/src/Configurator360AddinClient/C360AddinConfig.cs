@@ -32,7 +32,7 @@ namespace Configurator360AddinClient
 
         private static C360AddinConfig _instance;
 
-        private static ServerDeployment _sServerDeployment = ServerDeployment.None;
+        private static ServerDeployment s_serverDeployment = ServerDeployment.None;
 
         private static int s_portNumber; // -1 means to use the default
 
@@ -60,14 +60,14 @@ namespace Configurator360AddinClient
             {
                 // None marks the configuration as not yet loaded. GetServerOverride never returns
                 // None, so the file is read at most once.
-                if (_sServerDeployment == ServerDeployment.None)
+                if (s_serverDeployment == ServerDeployment.None)
                 {
                     var configInfo = GetServerOverride();
-                    _sServerDeployment = configInfo.Item1;
+                    s_serverDeployment = configInfo.Item1;
                     s_portNumber = configInfo.Item2;
                 }
 
-                return _sServerDeployment;
+                return s_serverDeployment;
             }
         }
 
@@ -189,14 +189,14 @@ namespace Configurator360AddinClient
                     {
                         var deploymentInfo = JsonConvert.DeserializeObject<DeploymentInfo>(reader.ReadToEnd());
 
-                        var dp = deploymentInfo.DeploymentType.ToLower();
+                        var deploymentType = deploymentInfo.DeploymentType.ToLower();
                         // Staging is checked before dev, so a value containing both resolves to
                         // staging. Any other value, including "test", stays production.
-                        if (dp.Contains("staging") || dp.Contains("stg"))
+                        if (deploymentType.Contains("staging") || deploymentType.Contains("stg"))
                         {
                             deployment = ServerDeployment.staging;
                         }
-                        else if (dp.Contains("dev"))
+                        else if (deploymentType.Contains("dev"))
                         {
                             deployment = ServerDeployment.DEV;
                             // A port is kept only for dev, and only above 80. Otherwise it stays
