@@ -92,11 +92,11 @@ namespace Configurator360AddinClient
             }
 
 
-            var exisitingApps = AppsList.GetAppsList(tenantId);
+            var existingApps = AppsList.GetAppsList(tenantId);
 
             C360AppProperties cachedAppProperties = AppPropertiesPersistence.LoadAppProperties(docPath, doc.InternalName);
 
-            C360AppProperties appProperties = RunAppPropertiesForm(doc, isAssembly, skeletonCandidates, cachedAppProperties, exisitingApps);
+            C360AppProperties appProperties = RunAppPropertiesForm(doc, isAssembly, skeletonCandidates, cachedAppProperties, existingApps);
 
             if (appProperties == null)  // user cancelled
             {
