@@ -153,9 +153,9 @@ namespace Configurator360AddinClient
             {
                 m_webServicesUIAdapter.Initialize();
 
-                // ci.Name gives the culture name handed to the UI adapter, for example "en-US".
-                CultureInfo ci = new CultureInfo(Utility.InventorApplication.Locale);
-                m_webServicesUIAdapter.SetCurrentLocale(ci.Name);
+                // culture.Name gives the culture name handed to the UI adapter, for example "en-US".
+                CultureInfo culture = new CultureInfo(Utility.InventorApplication.Locale);
+                m_webServicesUIAdapter.SetCurrentLocale(culture.Name);
                 m_webServicesUIAdapter.SetHostApplicationWindow((System.IntPtr)(Utility.InventorApplication.MainFrameHWND));
             }
 
@@ -259,8 +259,8 @@ namespace Configurator360AddinClient
         /// </summary>
         internal bool TestToken()
         {
-            TimeSpan t = (DateTime.UtcNow - new DateTime(1970, 1, 1));
-            uint secondsSinceEpoch = (uint)t.TotalSeconds;
+            TimeSpan timeSinceEpoch = (DateTime.UtcNow - new DateTime(1970, 1, 1));
+            uint secondsSinceEpoch = (uint)timeSinceEpoch.TotalSeconds;
 
             // GetTokeninfo 
             m_webServicesAdapter.GetTokenExpiryDate();
