@@ -41,7 +41,7 @@ namespace Configurator360AddinClient.C360Web
             {
                 // Every due message is still shown after one is refused. Any single refusal blocks
                 // publishing.
-                bool result2 = true;
+                bool publishingAllowed = true;
                 
                 foreach (PublishabilityResultMessage message in result.ResultMessages)
                 {
@@ -58,7 +58,7 @@ namespace Configurator360AddinClient.C360Web
                         };
                         if (!ShowMessageDialog(model))
                         {
-                            result2 = false;
+                            publishingAllowed = false;
                         }
 
                         if (message.Level != PublishabilityMessageLevel.Error)
@@ -73,7 +73,7 @@ namespace Configurator360AddinClient.C360Web
                         }
                     }
                 }
-                return result2;
+                return publishingAllowed;
             }
             return true;
         }
@@ -132,24 +132,24 @@ namespace Configurator360AddinClient.C360Web
             string addinVersion,
             string uiCulture)
         {
-            AddinRequirements component1 = new AddinRequirements
+            AddinRequirements addinRequirements = new AddinRequirements
             {
                 InventorVersion = inventorVersion,
                 AddinVersionRecommended = "19.0.11200",
                 AddinVersionRequired = "19.0.11200"
             };
 
-            PublishabilityResultMessage resultMessage1 = new PublishabilityResultMessage
+            PublishabilityResultMessage resultMessage = new PublishabilityResultMessage
             {
                 Level = PublishabilityMessageLevel.Warning,
                 MessageUrl = "http://www.google.com"
             };
 
-            PublishabilityResult result2 = new PublishabilityResult();
-            result2.InventorVersionIsSupported = false;
-            result2.AddinRequirements = component1;
-            result2.ResultMessages = new PublishabilityResultMessage[] { resultMessage1 };
-            return result2;
+            PublishabilityResult result = new PublishabilityResult();
+            result.InventorVersionIsSupported = false;
+            result.AddinRequirements = addinRequirements;
+            result.ResultMessages = new PublishabilityResultMessage[] { resultMessage };
+            return result;
         }
     }
 }
