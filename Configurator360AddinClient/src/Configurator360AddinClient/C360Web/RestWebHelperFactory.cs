@@ -45,10 +45,10 @@ namespace Configurator360AddinClient.C360Web
             }
 
             // The path goes to the signer without its query, and the parameters go separately. The
-            // unsigned operation Uri is still passed to the helper along with the signed URL.
+            // unsigned operation Uri is still passed to the helper along with the signature.
             string basePath = operation.GetLeftPart(UriPartial.Path);
-            string url = LoginManager.GetInstance().GetSignedUrl(basePath, cRequestParams, cHttpMethod, CParsingMode.ParseForHeaderArguments);
-            return new RestWebHelper<T>(operation, method, data, url);
+            string signature = LoginManager.GetInstance().GetSignedUrl(basePath, cRequestParams, cHttpMethod, CParsingMode.ParseForHeaderArguments);
+            return new RestWebHelper<T>(operation, method, data, signature);
 
         }
     }
