@@ -12,7 +12,7 @@ namespace Configurator360AddinClient.WebServiceAdapter
     {
         private readonly dynamic adaptee;
         private readonly Assembly adwsAssembly;
-        private const string adwsUINamespace = "Autodesk.WebServices";
+        private const string adwsNamespace = "Autodesk.WebServices";
 
         public WebServicesAdapter2015()
         {
@@ -24,7 +24,7 @@ namespace Configurator360AddinClient.WebServiceAdapter
 
         private string GetFullTypeName(string shortTypeName)
         {
-            return adwsUINamespace + "." + shortTypeName;
+            return adwsNamespace + "." + shortTypeName;
         }
         private Type GetTypeFromName(string shortTypeName)
         {
