@@ -186,8 +186,7 @@ namespace Configurator360AddinClient.WebServiceAdapter
             var methodInfo = GetTypeFromName("CWebServicesManager").GetMethod("SetServer");
             var parameters = new object[] { Enum.ToObject(GetTypeFromName("CServer"), (int)server) };
             // The cast throws if the call returns null.
-            bool returnVal = (bool)methodInfo.Invoke(adaptee, parameters);
-            return returnVal;
+            return (bool)methodInfo.Invoke(adaptee, parameters);
         }
 
         public bool InitiateLogin(ref string pszUrl)
