@@ -52,7 +52,7 @@ namespace Configurator360AddinClient
         /// Reading Server is needed to trigger the one-time load of Server.txt. Without it,
         /// s_portNumber would still hold its initial 0 rather than the loaded value.
         /// </summary>
-        public int PortNumber { get { var x = Server; return s_portNumber; } }
+        public int PortNumber { get { _ = Server; return s_portNumber; } }
 
         public static ServerDeployment Server
         {

@@ -86,9 +86,8 @@ namespace Configurator360AddinClient
         **********************************************/
         internal static void ShowExceptionMessage(Exception ex, string message)
         {
-            string exceptionMessage = ex.Message;
             // The caller's message comes first, with the exception text on the next line.
-            MessageBox.Show(message + System.Environment.NewLine + exceptionMessage, Resources.ProductName, MessageBoxButton.OK, MessageBoxImage.Error);
+            MessageBox.Show(message + System.Environment.NewLine + ex.Message, Resources.ProductName, MessageBoxButton.OK, MessageBoxImage.Error);
         }
     }
 }
